@@ -1,0 +1,66 @@
+namespace Steentoets.Data
+{
+    public static class InvalidValues
+    {
+        /// <summary>
+        /// The maximum value considered invalid for a double.
+        /// </summary>
+        public const double MaxDoubleInvalid = 1.7976931348623157E+308;
+
+        /// <summary>
+        /// The minium value considered invalid for a double.
+        /// </summary>
+        public const double MinDoubleInvalid = -1.7976931348623157E+308;
+
+        /// <summary>
+        /// The maximum value considered invalid for an integer.
+        /// </summary>
+        public const int MaxInt = 2147483647;
+
+        /// <summary>
+        /// The minium value considered invalid for an integer.
+        /// </summary>
+        public const int MinInt = -2147483648;
+
+        public const double CInvalid = 1E+30;
+        public const int CInvalidInt = -9999;
+        public const double NaN = double.NaN;
+        public const double FgtInvalid = 99;
+
+        /// <summary>
+        /// Determines whether the specified value is invalid.
+        /// </summary>
+        /// <param name="value">The value.</param>
+        /// <returns>
+        /// <c>true</c> if the specified value is invalid; otherwise, <c>false</c>.
+        /// </returns>
+        public static bool IsInvalidDoubleValue(double value)
+        {
+            return value.Equals(CInvalid) || value.Equals(double.NaN) || value.Equals(1.0E+27) || value.Equals(1.0E+26);
+        }
+
+        /// <summary>
+        /// Determines whether the specified value is less or equal than 0.
+        /// </summary>
+        /// <param name="value">The value.</param>
+        /// <returns>
+        /// <c>true</c> if the specified value is less or equal than 0; otherwise, <c>false</c>.
+        /// </returns>
+        public static bool IsLessEqualThanZero(double value)
+        {
+            return !(value > 0.0000000001);
+        }
+
+        /// <summary>
+        /// Determines whether [is invalid or less or equal zero] [the specified value].
+        /// </summary>
+        /// <param name="value">The value.</param>
+        /// <returns>
+        /// <c>true</c> if [is invalid or less or equal zero] [the specified value]; otherwise, <c>false</c>.
+        /// </returns>
+        public static bool IsInvalidOrLessEqualZero(double value)
+        {
+            return (IsInvalidDoubleValue(value) || IsLessEqualThanZero(value));
+        }
+    }
+}

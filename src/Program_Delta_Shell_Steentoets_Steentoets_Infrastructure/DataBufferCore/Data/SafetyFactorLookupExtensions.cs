@@ -1,0 +1,13 @@
+using System;
+
+namespace Steentoets.Data
+{
+    public static class SafetyFactorLookupExtensions
+    {
+        public static double ApplySafetyFactors(this ISafetyFactors lookup, double value, SafetyFactorParameterTypes type)
+        {
+            if (lookup == null) throw new ArgumentNullException("lookup");
+            return ApplySafetyFactors(lookup, value, type);
+        }
+    }
+}

@@ -1,0 +1,203 @@
+using System;
+using System.Linq;
+using Steentoets.Infrastructure;
+namespace Steentoets.Data
+{
+	public static class Mathematics
+	{
+		public static double Max(params double[] values)
+		{
+			return System.Linq.Enumerable.Max(values);
+		}
+		public static double Min(params double[] values)
+		{
+			return System.Linq.Enumerable.Min(values);
+		}
+		public static double NormalizeAngle(double value)
+		{
+			bool flag = value > 360.0 || value < -360.0;
+			double result;
+			if (flag)
+			{
+				double num = System.Math.Floor(value / 360.0);
+				result = value - num * 360.0;
+			}
+			else
+			{
+				result = value;
+			}
+			return result;
+		}
+		public static void Swap(ref double d1, ref double d2)
+		{
+			double num = d1;
+			d1 = d2;
+			d2 = num;
+		}
+		public static double Interpolate(double a, double b, double x, double y, double v)
+		{
+			bool flag = System.Math.Abs(b - a) < 1E-10;
+			if (flag)
+			{
+				throw new System.ArgumentException(ResourceManager.GetResourceString("InterpolationErrorId"));
+			}
+			bool flag2 = b < a;
+			if (flag2)
+			{
+				Mathematics.Swap(ref b, ref a);
+				Mathematics.Swap(ref x, ref y);
+			}
+			bool flag3 = v <= a;
+			double result;
+			if (flag3)
+			{
+				result = x;
+			}
+			else
+			{
+				bool flag4 = v >= b;
+				if (flag4)
+				{
+					result = y;
+				}
+				else
+				{
+					double num = (v - a) / (b - a);
+					result = x * (1.0 - num) + num * y;
+				}
+			}
+			return result;
+		}
+		public static double ExtraOrInterpolate(double a, double b, double x, double y, double v)
+		{
+			bool flag = System.Math.Abs(b - a) < 1E-10;
+			double result;
+			if (flag)
+			{
+				result = 1.0E+30;
+			}
+			else
+			{
+				bool flag2 = b < a;
+				if (flag2)
+				{
+					Mathematics.Swap(ref b, ref a);
+					Mathematics.Swap(ref x, ref y);
+				}
+				double num = (v - a) / (b - a);
+				result = x * (1.0 - num) + num * y;
+			}
+			return result;
+		}
+		public static double Tan2Sin(double aTangens)
+		{
+			return System.Math.Sin(System.Math.Atan(aTangens));
+		}
+		public static double Tan2Cos(double tana)
+		{
+			return System.Math.Sqrt(1.0 / (System.Math.Pow(tana, 2.0) + 1.0));
+		}
+		public static double WrapBetweenPi(double angle)
+		{
+			return angle + 6.2831853071795862 * System.Math.Floor((3.1415926535897931 - angle) / 6.2831853071795862);
+		}
+		public static double WrapBetween180(double angle)
+		{
+			return angle + 360.0 * System.Math.Floor((180.0 - angle) / 360.0);
+		}
+		public static double ExtraOrInterpolateAnglesDeg(double a, double b, double betaFrom, double betaTo, double v)
+		{
+			bool flag = System.Math.Abs(b - a) < 1E-10;
+			double result;
+			if (flag)
+			{
+				result = 1.0E+30;
+			}
+			else
+			{
+				bool flag2 = b < a;
+				if (flag2)
+				{
+					Mathematics.Swap(ref b, ref a);
+					Mathematics.Swap(ref betaFrom, ref betaTo);
+				}
+				double step = (v - a) / (b - a);
+				double angle = Mathematics.WrapBetween180(betaFrom);
+				double angle2 = Mathematics.WrapBetween180(betaTo);
+				result = Mathematics.Rad2Deg(Mathematics.CurveAngle(Mathematics.Deg2Rad(angle), Mathematics.Deg2Rad(angle2), step));
+			}
+			return result;
+		}
+		public static double Rad2Deg(double angle)
+		{
+			return angle * 180.0 / 3.1415926535897931;
+		}
+		public static double Deg2Rad(double angle)
+		{
+			return angle * 3.1415926535897931 / 180.0;
+		}
+		public static double CurveAngle(double from, double to, double step)
+		{
+			bool flag = System.Math.Abs(step - 0.0) < 1E-10;
+			double result;
+			if (flag)
+			{
+				result = from;
+			}
+			else
+			{
+				bool flag2 = System.Math.Abs(from - to) < 1E-10 || System.Math.Abs(step - 1.0) < 1E-10;
+				if (flag2)
+				{
+					result = to;
+				}
+				else
+				{
+					Vector2 from2 = new Vector2(System.Math.Cos(from), System.Math.Sin(from));
+					Vector2 vector = new Vector2(System.Math.Cos(to), System.Math.Sin(to));
+					Vector2 vector2 = Mathematics.Slerp(from2, vector, step);
+					result = System.Math.Atan2(vector2.Y, vector2.X);
+				}
+			}
+			return result;
+		}
+		public static Vector2 Slerp(Vector2 from, Vector2 to, double step)
+		{
+			bool flag = System.Math.Abs(step - 0.0) < 1E-10;
+			Vector2 result;
+			if (flag)
+			{
+				result = from;
+			}
+			else
+			{
+				bool flag2 = from == to || System.Math.Abs(step - 1.0) < 1E-10;
+				if (flag2)
+				{
+					result = to;
+				}
+				else
+				{
+					double angle = System.Math.Acos(Mathematics.Dot(from, to));
+					bool flag3 = System.Math.Abs(angle - 0.0) < 1E-10;
+					if (flag3)
+					{
+						result = to;
+					}
+					else
+					{
+						double num = System.Math.Sin(angle);
+						Vector2 vector = System.Math.Sin((1.0 - step) * angle) / num * from;
+						Vector2 vector2 = System.Math.Sin(step * angle) / num * to;
+						result = vector + vector2;
+					}
+				}
+			}
+			return result;
+		}
+		public static double Dot(Vector2 v1, Vector2 v2)
+		{
+			return v1.X * v2.X + v1.Y * v2.Y;
+		}
+	}
+}

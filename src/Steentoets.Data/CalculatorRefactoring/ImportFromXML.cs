@@ -1,0 +1,43 @@
+namespace Steentoets.Data
+{
+    public class ImportFromXML
+    {
+        public void MapModelAndInitialize(string xml)
+        {
+            var area = new Area();
+            MapDataModelAndInitialize(area);
+        }
+
+        public void ValidateDataModel(Area area) { }
+
+        private void MapDataModelAndInitialize(Area xmlInputArea)
+        {
+            var inputArea = new Area();
+
+            var xmlInputSubAreas = xmlInputArea.SubAreas;
+            foreach (var xmlInputSubArea in xmlInputSubAreas)
+            {
+                var area = new SubArea();
+                inputArea.Add(area);
+
+                var xmlInputRevetmentCrossSections = xmlInputSubArea.RevetmentCrossSections;
+                foreach (var xmlInputRevetmentCrossSection in xmlInputRevetmentCrossSections)
+                {
+                    var crossSectionInfo = new RevetmentCrossSectionInfo();
+                    area.AddRevetmentCrossSectionInfo(crossSectionInfo);
+
+                    crossSectionInfo.SetBetaDikeNormal(xmlInputRevetmentCrossSection.LevelToeDike);
+
+                    var xmlInputRevetmentSegments = xmlInputRevetmentCrossSection.RevetmentSegments;
+                    foreach (var xmlInputRevetmentSegment in xmlInputRevetmentSegments)
+                    {
+                        var segment = new RevetmentSegment();
+                        crossSectionInfo.AddRevetmentSegment(segment);
+
+                        segment.SetAanlegJaar(xmlInputRevetmentSegment.AanlegJaar);
+                    }
+                }
+            }
+        }
+    }
+}

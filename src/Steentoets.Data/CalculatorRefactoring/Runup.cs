@@ -1,0 +1,210 @@
+using System;
+using Steentoets.Data.Specifications;
+using Steentoets.Infrastructure;
+using Steentoets.Specification;
+using Steentoets.Specification.Validation;
+using ValidationExtensions = Steentoets.Specification.Validation.ValidationExtensions;
+
+namespace Steentoets.Data
+{
+    public class Runup : ILogAppender, ILogSubject
+    {
+        private RevetmentSegment ActiveSegment;
+
+        [NonSerialized]
+        private Action<LogMessage> logAppender;
+
+        [NonSerialized]
+        private object logSubject;
+
+        public Action<LogMessage> LogAppender
+        {
+            get { return logAppender; }
+            set { SetLogAppender(value); }
+        }
+
+        public object LogSubject
+        {
+            get
+            {
+                if (logSubject == null)
+                {
+                    return this;
+                }
+                return logSubject;
+            }
+            set { logSubject = value; }
+        }
+
+        public void Calculate(RevetmentSegment segment)
+        {
+            if (segment == null)
+            {
+                throw new ArgumentNullException("segment");
+            }
+
+            ActiveSegment = segment;
+
+            LogAppender = ActiveSegment.LogAppender;
+            LogSubject = ActiveSegment;
+
+            var hMean = ActiveSegment.ParentCrossSectionInfo.HydraulicCondition.NormativeWaterLevel;
+            ActiveSegment.SignificantWaveHeightAtNormativeLevel = ActiveSegment.Hs(hMean);
+            ActiveSegment.PeakPeriodAtNormativeLevel = ActiveSegment.Tp(hMean);
+            ActiveSegment.dbRunup = ActiveSegment.ParentCrossSectionInfo.GetdB(hMean);
+            
+            ActiveSegment.BBermRunup = ActiveSegment.GetBBerm(
+                hMean,
+                ActiveSegment.indBerm,
+                ActiveSegment.ZTop,
+                ActiveSegment.ZOnder,
+                ActiveSegment);
+            
+            ActiveSegment.LBermRunup = ActiveSegment.ParentCrossSectionInfo.GetLBermOploop(
+                hMean,
+                ActiveSegment.dbRunup,
+                ActiveSegment.SignificantWaveHeightAtNormativeLevel);
+
+            var revetmentData = new RunupData
+            {
+                h_toets = hMean,
+                dBOploop = ActiveSegment.dbRunup,
+                BBermOploop = ActiveSegment.BBermRunup,
+                LBermOploop = ActiveSegment.LBermRunup,
+                hMWS = hMean,
+                hs_toets = ActiveSegment.SignificantWaveHeightAtNormativeLevel,
+                tp_toets = ActiveSegment.PeakPeriodAtNormativeLevel,
+                beta = ActiveSegment.Beta(hMean)
+            };
+
+            CalculateTanaOploop(revetmentData);
+            CalculateKsiOploop(revetmentData);
+            CalculateOploop(revetmentData);
+
+            ActiveSegment.TanaRunup = revetmentData.tana_oploop;
+            ActiveSegment.ksi_op_toets = revetmentData.ksi_toets;
+            ActiveSegment.RunupZTwoProcent = revetmentData.oploop;
+        }
+
+        public void CalculateOploop(RunupData data)
+        {
+            const double defaultValue = 1e30;
+            data.oploop = defaultValue;
+
+            if (ValidationExtensions.IfSatisfied(new[]
+                                    {
+                                        data.LBermOploop,
+                                        data.BBermOploop,
+                                        data.dBOploop,
+                                        data.hs_toets,
+                                        data.ksi_toets
+                                    }, new OneOrMoreInvalid()))
+            {
+                return;
+            }
+
+            if (ValidationExtensions.IfSatisfied(new[] { data.ksi_toets, data.hs_toets }, new OneOrMoreZero()))
+            {
+                return;
+            }
+
+            if (data.ksi_toets < 0)
+            {
+                return;
+            }
+
+            var hSMax = 2*data.hs_toets;
+            var frunon = 1.0;
+
+            var trabarac = Math.Abs(data.LBermOploop) > 1.0E-10;
+            if (trabarac)
+            {
+                var tphi = Math.Min(Math.Abs(Math.PI*data.dBOploop/hSMax), Math.PI);
+                frunon = Math.Max(1 - data.BBermOploop/data.LBermOploop*(0.5 + 0.5*Math.Cos(tphi)), 0.6);
+            }
+
+            var foud = Math.Max(1 - 0.0022*Math.Abs(data.beta), 0.824);
+            var foud1 = 1.6625*frunon*data.ksi_toets/1.084;
+            var foud2 = 0.95*(4.30 - 1.600/Math.Sqrt(data.ksi_toets/1.084));
+
+            data.oploop = foud*data.hs_toets*Math.Min(foud1, foud2);
+        }
+
+        public void CalculateKsiOploop(RunupData data)
+        {
+            Validator.ThrowIfNotValid(data, new ValidationGroup("CalculateKsiOploop"));
+
+            if (data.tp_toets > 30)
+            {
+                LogAppenderExtensions.LogInfo(LogAppender, LogSubject, string.Format(ResourceManager.GetResourceString("InfoMaxTpBijToetsPeilGehanteerdID"), data.tp_toets));
+            }
+
+            if (data.hs_toets > 10)
+            {
+                LogAppenderExtensions.LogInfo(LogAppender, LogSubject, string.Format(ResourceManager.GetResourceString("InfoMaxHsBijToetsPeilGehanteerdID"), data.hs_toets));
+            }
+
+            data.ksi_toets = GeneralCalculationFunctions.GetBreakerParameter(data.tana_oploop, data.hs_toets, data.tp_toets);
+        }
+
+        public void CalculateTanaOploop(RunupData data)
+        {
+            Validator.ThrowIfNotValid(data, new ValidationGroup("CalculateTanaOploop"));
+
+            data.tana_oploop = ActiveSegment.GetTanaOploop(data.h_toets, data.hs_toets, data.BBermOploop, data.dBOploop);
+        }
+
+        internal void Update(RevetmentSegment source, RevetmentSegment destination)
+        {
+            destination.SignificantWaveHeightAtNormativeLevel = source.SignificantWaveHeightAtNormativeLevel;
+            destination.PeakPeriodAtNormativeLevel = source.PeakPeriodAtNormativeLevel;
+            destination.dbRunup = source.dbRunup;
+            destination.BBermRunup = source.BBermRunup;
+            destination.LBermRunup = source.LBermRunup;
+            destination.TanaRunup = source.TanaRunup;
+            destination.ksi_op_toets = source.ksi_op_toets;
+            destination.RunupZTwoProcent = source.RunupZTwoProcent;
+        }
+
+        private void SetLogAppender(Action<LogMessage> value)
+        {
+            logAppender = value;
+        }
+
+        public class RunupData
+        {
+            [NotInvalid(GroupName = "CalculateTanaOploop")]
+            public double h_toets { get; set; }
+
+            [NotZero(GroupName = "CalculateKsiOploop")]
+            public double tp_toets { get; set; }
+
+            [NotInvalid(GroupName = "CalculateOploop")]
+            public double BBermOploop { get; set; }
+
+            [NotInvalid(GroupName = "CalculateOploop")]
+            public double LBermOploop { get; set; }
+
+            public double hMWS { get; set; }
+
+            [NotInvalid(GroupName = "CalculateOploop")]
+            [NotInvalid(GroupName = "CalculateTanaOploop")]
+            [NotZero(GroupName = "CalculateKsiOploop")]
+            public double hs_toets { get; set; }
+
+            public double beta { get; set; }
+
+            [NotInvalid(GroupName = "CalculateOploop")]
+            public double dBOploop { get; set; }
+
+            [NotZero(GroupName = "CalculateOploop")]
+            public double ksi_toets { get; set; }
+
+            public double tana_oploop { get; set; }
+
+            public double ksi_op_toets { get; set; }
+
+            public double oploop { get; set; }
+        }
+    }
+}
