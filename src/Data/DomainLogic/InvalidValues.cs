@@ -34,7 +34,7 @@ namespace Steentoets.Data
         /// <returns>
         /// <c>true</c> if the specified value is invalid; otherwise, <c>false</c>.
         /// </returns>
-        public static bool IsInvalidDoubleValue(double value)
+        public static bool IsInvalidDoubleValue(this double value)
         {
             return value.Equals(CInvalid) || value.Equals(double.NaN) || value.Equals(1.0E+27) || value.Equals(1.0E+26);
         }

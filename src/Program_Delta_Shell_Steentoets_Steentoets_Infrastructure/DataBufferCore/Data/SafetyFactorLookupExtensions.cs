@@ -7,7 +7,7 @@ namespace Steentoets.Data
         public static double ApplySafetyFactors(this ISafetyFactors lookup, double value, SafetyFactorParameterTypes type)
         {
             if (lookup == null) throw new ArgumentNullException("lookup");
-            return ApplySafetyFactors(lookup, value, type);
+            return lookup.SafetyFactors.Apply(value, type, lookup.AnalysisType);
         }
     }
 }

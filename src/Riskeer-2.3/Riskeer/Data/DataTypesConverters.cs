@@ -722,12 +722,12 @@ namespace Steentoets.Data
             switch (dijkOfHavendam)
             {
                 case YesNoQuestionMark.No:
-                    return CrossSectionType.Breakwater;
+                    return CrossSectionType.Dike;
 
                 case YesNoQuestionMark.None:
                     return CrossSectionType.Unknown;
             }
-            return CrossSectionType.Dike;
+            return CrossSectionType.Breakwater;
         }
 
         /// <summary>

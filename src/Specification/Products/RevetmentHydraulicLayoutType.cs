@@ -1,0 +1,10 @@
+namespace Steentoets.Specification.Products
+{
+    public enum RevetmentHydraulicLayoutType
+    {
+        Geen,
+        Blocks,
+        Columns,
+        BreukSteen
+    }
+}

@@ -1,0 +1,8 @@
+namespace Steentoets.Data
+{
+    public enum AnalysisType
+    {
+        SafetyAssessment,
+        Design
+    }
+}

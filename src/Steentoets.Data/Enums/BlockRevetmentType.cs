@@ -1,0 +1,18 @@
+namespace Steentoets.Data
+{
+    public enum BlockRevetmentType
+    {
+        Unknown,
+        One,
+        Two,
+        Three,
+        Four,
+        Five,
+        Six,
+        Seven,
+        Eight,
+        Nine,
+        Ten,
+        Eleven
+    }
+}

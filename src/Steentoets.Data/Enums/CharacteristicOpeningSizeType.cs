@@ -1,0 +1,10 @@
+namespace Steentoets.Data
+{
+    public enum CharacteristicOpeningSizeType
+    {
+        Undefined,
+        DefinedValue,
+        DefinedByJointWidth,
+        NotApplicable
+    }
+}

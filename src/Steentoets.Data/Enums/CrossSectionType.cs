@@ -1,0 +1,9 @@
+namespace Steentoets.Data
+{
+    public enum CrossSectionType
+    {
+        Unknown,
+        Dike,
+        Breakwater
+    }
+}

@@ -1,0 +1,10 @@
+namespace Steentoets.Data
+{
+    public enum DikeManagerJudgementTypes
+    {
+        None,
+        Good,
+        Doubtful,
+        Insufficient
+    }
+}

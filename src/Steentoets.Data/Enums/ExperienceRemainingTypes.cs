@@ -1,0 +1,10 @@
+namespace Steentoets.Data
+{
+    public enum ExperienceRemainingTypes
+    {
+        None,
+        Unknown,
+        Good,
+        Insufficient
+    }
+}

@@ -1,0 +1,11 @@
+namespace Steentoets.Data
+{
+    public enum ExperienceSpacerTypes
+    {
+        None,
+        Unknown,
+        Good,
+        Doubtful,
+        Insufficient
+    }
+}

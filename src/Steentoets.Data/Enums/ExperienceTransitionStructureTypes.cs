@@ -1,0 +1,11 @@
+namespace Steentoets.Data
+{
+    public enum ExperienceTransitionStructureTypes
+    {
+        None,
+        Unknown,
+        Good,
+        Doubtful,
+        Insufficient
+    }
+}

@@ -1,0 +1,10 @@
+namespace Steentoets.Data
+{
+    public enum GroutedType
+    {
+        NotGrouted,
+        GroutedAsphalt,
+        GroutedConcrete,
+        Open = NotGrouted
+    }
+}

@@ -1,0 +1,8 @@
+namespace Steentoets.Data
+{
+    public enum MeasuringMethodBreuksteenType
+    {
+        Reference,
+        HighestPoint
+    }
+}

@@ -1,0 +1,8 @@
+namespace Steentoets.Data
+{
+    public enum MessageTypes
+    {
+        Error,
+        Warning
+    }
+}

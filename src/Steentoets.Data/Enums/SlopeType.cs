@@ -1,0 +1,9 @@
+namespace Steentoets.Data
+{
+    public enum SlopeType
+    {
+        Unkown,
+        InnerSlope,
+        OuterSlope
+    }
+}

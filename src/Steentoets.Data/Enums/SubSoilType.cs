@@ -1,0 +1,18 @@
+namespace Steentoets.Data
+{
+    public enum SubSoilType
+    {
+        Unknown,
+        Unkown = Unknown,
+        Clay,
+        Geotextiel,
+        Gravel,
+        MineStone,
+        BrickRubble,
+        Slag,
+        BrokenGravel,
+        BrickLayer,
+        SandAsphalt,
+        Sand
+    }
+}

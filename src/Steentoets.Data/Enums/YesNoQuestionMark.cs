@@ -1,0 +1,10 @@
+namespace Steentoets.Data
+{
+    public enum YesNoQuestionMark
+    {
+        None,
+        Yes,
+        No,
+        QuestionMark
+    }
+}
