@@ -17,6 +17,16 @@ namespace Steentoets.Data.Tests
         }
 
         [Fact]
+        public void AreaInfoAppliesItsFactorsForItsAnalysisType()
+        {
+            var areaInfo = new AreaInfo { SafetyFactors = new SafetyFactors() };
+            Assert.Equal(0.3, areaInfo.ApplySafetyFactors(0.3, SafetyFactorParameterTypes.CoverLayerThickness));
+
+            areaInfo.VBA_SetAnalysisType("Design");
+            Assert.Equal(0.25, areaInfo.ApplySafetyFactors(0.3, SafetyFactorParameterTypes.CoverLayerThickness), 10);
+        }
+
+        [Fact]
         public void EnlargingFactorsWorkOnBothSigns()
         {
             var factors = new SafetyFactors();

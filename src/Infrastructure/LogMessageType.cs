@@ -1,0 +1,9 @@
+namespace Steentoets.Infrastructure
+{
+    public enum LogMessageType
+    {
+        Error,
+        Warning,
+        Info
+    }
+}

@@ -1,0 +1,9 @@
+namespace Steentoets.Data
+{
+    /// <summary>
+    /// The parameter that a calculation iterates over.
+    /// </summary>
+    public enum TypeIterationParameters
+    {
+    }
+}
