@@ -357,9 +357,8 @@ namespace Steentoets.Data
             foreach (RevetmentSegmentResult result in CrossSectionResults[crossSection])
             {
                 RevetmentSegment segment = result.RevetmentSegment;
-                if (validationResults.ContainsKey(segment))
                 {
-                    var newResult = validationResults[segment].Any(msg => msg.MessageType == ValidationResultType.Error) ? new RevetmentSegmentResult(segment) : result;
+                    var newResult = validationResults.ContainsKey(segment) && validationResults[segment].Any(msg => msg.MessageType == ValidationResultType.Error) ? new RevetmentSegmentResult(segment) : result;
 
                     FilterLoggingMessage(newResult);
 
