@@ -468,7 +468,7 @@ namespace Steentoets.Data
 
                 hydraulics.AddHydraulicScenario(key, hydraulicScenario);
 
-                int amountHydraulicSets = waterLevel.Levels.Count - 1;
+                int amountHydraulicSets = waterLevel.Levels.Count;
                 for (int j = 0; j < amountHydraulicSets; j++)
                 {
                     HydraulicSet hydraulicSet = new HydraulicSet

@@ -1164,7 +1164,7 @@ namespace Steentoets.Data
                                   UnderLayerTypes = newRecord.Onderlaagtype_ti
                               };
 
-            ImportValidationData newImportData = new ImportValidationData();
+            ImportValidationData newImportData = new ImportValidationData { BlockRevetmentType = newRecord.Typesteenzetting_t };
             ImportValidation.ValidateConfigurationStructureType(importDikeData, newImportData);
             ConfigurationStructureType validatedConfigStructType = newImportData.DikebuildType;
 
@@ -1577,7 +1577,7 @@ namespace Steentoets.Data
                 UnderLayerTypes = newRecord.Onderlaagtype_ti
             };
 
-            ImportValidationData newImportData = new ImportValidationData();
+            ImportValidationData newImportData = new ImportValidationData { BlockRevetmentType = newRecord.Typesteenzetting_t };
             ImportValidation.ValidateConfigurationStructureType(importDikeData, newImportData);
             ConfigurationStructureType validatedConfigStructType = newImportData.DikebuildType;
             
