@@ -91,10 +91,15 @@ namespace Steentoets.Data
 
 		public void Add(IEnumerable<SubArea> collection)
 		{
-			var list = collection as IList<SubArea> ?? collection.ToList();
+			var list = collection.ToList();
 
 			foreach (var subArea in list)
 			{
+				if (subArea.ParentArea != null)
+				{
+					subArea.ParentArea.Remove(subArea);
+				}
+
 				subArea.ParentArea = this;
 			}
 
@@ -108,7 +113,7 @@ namespace Steentoets.Data
 
 		public void Remove(IEnumerable<SubArea> collection)
 		{
-			foreach (var subArea in collection)
+			foreach (var subArea in collection.ToList())
 			{
 				DoRemoveSubArea(subArea);
 			}

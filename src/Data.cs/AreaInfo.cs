@@ -345,6 +345,7 @@ namespace Steentoets.Data
 			if (value == null)
 			{
 				AreaName = DefaultAreaName;
+				AreaNameType = DefaultAreaNameType;
 				LogAppender.LogInfo(this, string.Format(ResourceManager.GetResourceString("DefaultAreaNameValueIsSetID"), AreaName));
 			}
 			else
@@ -359,6 +360,7 @@ namespace Steentoets.Data
 			if (value == null)
 			{
 				AreaNameType = DefaultAreaNameType;
+				AreaName = DefaultAreaName;
 				LogAppender.LogInfo(this, string.Format(ResourceManager.GetResourceString("DefaultAreaNameTypeValueIsSetID"), AreaNameType.ToString()));
 			}
 			else

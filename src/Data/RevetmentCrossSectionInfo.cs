@@ -376,7 +376,7 @@ namespace Steentoets.Data
         {
             if (value == null)
             {
-                applyLowerPeriodCriteria = false;
+                applyLowerPeriodCriteria = DefaultApplyLowerPeriodCriteria;
                 LogAppender.LogInfo(this, string.Format(ResourceManager.GetResourceString("DefaultApplyLowerPeriodCriteriaValueSetID"), applyLowerPeriodCriteria.ToString()));
             }
             else
@@ -438,7 +438,8 @@ namespace Steentoets.Data
 
         public void AddRevetmentSegments(IEnumerable<RevetmentSegment> collection)
         {
-            foreach (RevetmentSegment segment in collection)
+            var list = collection.ToList();
+            foreach (RevetmentSegment segment in list)
             {
                 if (segment.ParentCrossSectionInfo != null)
                 {
@@ -448,7 +449,7 @@ namespace Steentoets.Data
                 segment.ParentCrossSectionInfo = this;
             }
 
-            revetmentSegments.AddRange(collection);
+            revetmentSegments.AddRange(list);
         }
 
         public void AddRevetmentSegment(RevetmentSegment revetmentSegment)
@@ -1562,7 +1563,7 @@ namespace Steentoets.Data
                 double high = set.Max(s => s.Geometry.UpperBoundary);
 
                 double center = (low + high) / 2.0;
-                double distance = htoets - center;
+                double distance = Math.Abs(htoets - center);
 
                 if (minimum > distance)
                 {

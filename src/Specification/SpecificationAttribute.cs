@@ -20,7 +20,7 @@ namespace Steentoets.Specification
         public override bool IsValid(object value)
         {
             var specification = Activator.CreateInstance(specificationType, arguments);
-            return (bool) specificationType.GetMethod("IsSatisfiedBy", new[] { value.GetType() }).Invoke(specification, new[] { value });
+            return value != null && (bool) specificationType.GetMethod("IsSatisfiedBy", new[] { value.GetType() }).Invoke(specification, new[] { value });
         }
     }
 }

@@ -62,9 +62,9 @@ namespace Steentoets.Data
             {
                 if (logSubject == null)
                 {
-                    return this;
+                    return ActiveSegment ?? (object)this;
                 }
-                return ActiveSegment ?? logSubject;
+                return logSubject;
             }
             set
             {

@@ -24,6 +24,23 @@ namespace Steentoets.Data.Tests
             Assert.Contains("Er zijn geen veiligheidsfactoren opgegeven.", Texts(results, ValidationResultType.Warning, area.AreaInfo));
             Assert.Contains("Er zijn geen hydraulische randvoorwaarden.", Texts(results, ValidationResultType.Error, segment));
             Assert.Contains("Er zijn geen veiligheidsfactoren.", Texts(results, ValidationResultType.Error, crossSection));
+            Assert.Equal(1e30, new RevetmentSegmentResult(segment).HsAtHydraulicCondition);
+        }
+
+        [Fact]
+        public void SegmentWithoutCoverMaterialIsReported()
+        {
+            var segment = Model.Segment(0, 0, 6, 2);
+            segment.GetCoverLayer().CoverLayerData.CoverLayerMaterial = null;
+            var crossSection = Model.CrossSection(segment);
+            crossSection.HydraulicCondition = Model.Condition(3);
+            var area = Model.Area(crossSection);
+            area.AreaInfo.SafetyFactors = new SafetyFactors();
+
+            var results = area.Validation().ToList();
+
+            Assert.Contains("Het toplaagtype is onbekend.", Texts(results, ValidationResultType.Warning, segment));
+            Assert.Equal(1.0, segment.StabilityFactor());
         }
 
         [Fact]

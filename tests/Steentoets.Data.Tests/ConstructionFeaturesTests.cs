@@ -74,6 +74,19 @@ namespace Steentoets.Data.Tests
             Assert.Equal(new[] { BlockRevetmentType.Three, BlockRevetmentType.Five, BlockRevetmentType.Unknown, BlockRevetmentType.Ten }, segments.Select(s => s.BlockRevetmentType));
         }
 
+        [Fact]
+        public void TheOuterBermNearestTheWaterLevelCounts()
+        {
+            var crossSection = Model.CrossSection(Model.Segment(0, 0, 3, 1), Model.Segment(3, 1, 6, 1), Model.Segment(6, 1, 9, 3),
+                Model.Segment(9, 3, 12, 3), Model.Segment(12, 3, 15, 5), Model.Segment(15, 5, 25, 5));
+            crossSection.HydraulicCondition = Model.Condition(1.2);
+            Model.Area(crossSection).AreaInfo.SafetyFactors = new SafetyFactors();
+            crossSection.DetermineSegmentType();
+
+            Assert.Equal(3, crossSection.GetSegmentSetClosestToHToets(SegmentTypes.BuitenBerm, 1.2).Single().Geometry.Yl);
+            Assert.Equal(0.2, crossSection.GetdB(1.2), 10);
+        }
+
         [Theory]
         [InlineData(0, 0, 0, 2, 1, 0, 3.06734)]
         [InlineData(0, 0, 0, 2, 2, 0, 5.93193)]

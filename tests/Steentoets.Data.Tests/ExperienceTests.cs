@@ -6,7 +6,7 @@ namespace Steentoets.Data.Tests
 {
     public class ExperienceTests
     {
-        private static RevetmentSegment ValidatedSegment(string analysisType)
+        private static RevetmentSegment ValidatedSegment(string analysisType, ExperienceRemainingTypes maintenanceObligation = ExperienceRemainingTypes.Good)
         {
             var segment = Model.Segment(0, 0, 6, 2);
             var crossSection = Model.CrossSection(segment);
@@ -14,7 +14,7 @@ namespace Steentoets.Data.Tests
             var area = Model.Area(crossSection);
             area.AreaInfo.SafetyFactors = new SafetyFactors();
             area.AreaInfo.VBA_SetAnalysisType(analysisType);
-            segment.Experience.SetMaintenanceObligation(ExperienceRemainingTypes.Insufficient);
+            segment.Experience.SetMaintenanceObligation(maintenanceObligation);
             area.Validation().ToList();
             return segment;
         }
@@ -29,6 +29,16 @@ namespace Steentoets.Data.Tests
             Assert.Equal(ExperienceRemainingTypes.Good, experience.Flow);
             Assert.Equal(ExperienceRemainingTypes.Unknown, experience.Filter);
             Assert.Equal(ExperienceTransitionStructureTypes.Good, experience.TransitionStructure);
+        }
+
+        [Fact]
+        public void WithoutMaintenanceObligationTheExperienceIsKept()
+        {
+            var experience = ValidatedSegment("Toetsing", ExperienceRemainingTypes.Insufficient).Experience;
+
+            Assert.Equal(ExperienceRemainingTypes.Insufficient, experience.MaintenanceObligation);
+            Assert.Equal(ExperienceSpacerTypes.Unknown, experience.Spacers);
+            Assert.Equal(ExperienceRemainingTypes.Unknown, experience.Flow);
         }
 
         [Fact]

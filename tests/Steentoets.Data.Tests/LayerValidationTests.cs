@@ -85,6 +85,27 @@ namespace Steentoets.Data.Tests
         }
 
         [Fact]
+        public void OverlaidOpenAreaIsReducedOnceAndMissingStaysMissing()
+        {
+            var overlaid = CoverLayer("27.13", 0.25, 0.1);
+            overlaid.Validation().ToList();
+            overlaid.Validation().ToList();
+            Assert.Equal(0.08, overlaid.RelativeOpenArea, 10);
+
+            Assert.Equal(new[] { "De spleetbreedte en het relatief open oppervlak ontbreken." }, Texts(CoverLayer("27.13", 0.25).Validation(), ValidationResultType.Error));
+        }
+
+        [Fact]
+        public void CoverLayerWithoutMaterialReportsTheMissingMaterial()
+        {
+            var data = new RevetmentCoverLayerData();
+            data.SetThicknessCoverLayer(0.25);
+            data.SetRelativeOpenArea(0.1);
+
+            Assert.Contains(string.Format("Het toplaagmateriaal ontbreekt; waarde {0} is gebruikt.", double.MinValue), Texts(data.Validation(), ValidationResultType.Error));
+        }
+
+        [Fact]
         public void FineUpperFilterIsResetAndDefaultsDerived()
         {
             var filter = new RevetmentSoilData { LayerTypes = LayerTypes.UpperFilterLayer, SubSoilType = SubSoilType.BrokenGravel };
@@ -123,6 +144,11 @@ namespace Steentoets.Data.Tests
             var filter = new RevetmentSoilData { LayerTypes = LayerTypes.UpperFilterLayer, SubSoilType = SubSoilType.BrokenGravel };
             filter.SetD15(0.01);
             Assert.Single(Texts(filter.Validation(26), ValidationResultType.Error), text => text.StartsWith("De dikte van de eerste filterlaag ontbreekt"));
+
+            var absentSecondFilter = new RevetmentSoilData { LayerTypes = LayerTypes.SecondFilterLayer, SubSoilType = SubSoilType.BrokenGravel };
+            absentSecondFilter.SetThicknessFilterLayer(0);
+            Assert.Empty(Texts(absentSecondFilter.Validation(26), ValidationResultType.Error));
+            Assert.Empty(Texts(absentSecondFilter.Validation(11.6), ValidationResultType.Error));
 
             var coarseSand = new RevetmentSoilData { LayerTypes = LayerTypes.SandLayer, SubSoilType = SubSoilType.Sand };
             coarseSand.SetD15(0.002);
@@ -169,6 +195,11 @@ namespace Steentoets.Data.Tests
 
             Assert.True(segment.AreDefaultsSetGeoLayer);
             Assert.Equal("WarningGeotextile2VID", segment.DefaultsMessageGeoLayer);
+
+            var profileWithoutSegment = new RevetmentProfile();
+            profileWithoutSegment.AddLayer(new RevetmentGeoTextileLayer { LayerType = LayerTypes.FirstGeotextielLayer, GeoTextileData = new RevetmentGeoTextileData() });
+            Assert.Empty(Texts(profileWithoutSegment.Validation(26), ValidationResultType.Error));
+            Assert.Equal("WarningGeotextile1DenVID", GeoMessage.GenerateWarning());
         }
 
         [Fact]

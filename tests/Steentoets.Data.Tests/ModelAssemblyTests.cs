@@ -7,6 +7,10 @@ namespace Steentoets.Data.Tests
 {
     public class ModelAssemblyTests
     {
+        private class DerivedSoilData : RevetmentSoilData
+        {
+        }
+
         [Fact]
         public void MissingValuesGetDefaultsAndLogReachesTheArea()
         {
@@ -20,12 +24,14 @@ namespace Steentoets.Data.Tests
             segment.VBA_SetDijkOpbouw("kl");
             segment.SetVlakNummer(null);
             area.AreaInfo.VBA_SetAnalysisType("Ontwerp");
+            segment.ParentCrossSectionInfo.SetApplyLowerPeriodCriteria(null);
 
             Assert.Equal(0.3, coverLayer.BlockWidth);
             Assert.Equal(YesNoQuestionMark.Yes, coverLayer.IsBlockInteractionGood);
             Assert.Equal(ConfigurationStructureType.CLAY_BETWEEN_SAND_CORE_AND_REVETMENT, segment.ConfigurationStructure);
             Assert.Equal(AnalysisType.Design, area.AreaInfo.AnalysisType);
-            Assert.Equal(new[] { LogMessageType.Info, LogMessageType.Info }, log.Select(m => m.MessageType));
+            Assert.True(segment.ParentCrossSectionInfo.ApplyLowerPeriodCriteria);
+            Assert.Equal(new[] { LogMessageType.Info, LogMessageType.Info, LogMessageType.Info }, log.Select(m => m.MessageType));
             Assert.Equal(string.Format("Blokbreedte (B) ontbreekt; standaardwaarde {0} m is gebruikt.", 0.3), log[0].Description);
             Assert.Same(segment, log[0].Subject);
             Assert.Equal("Vaknummer ontbreekt; standaardwaarde 0 is gebruikt.", log[1].Description);
@@ -48,6 +54,28 @@ namespace Steentoets.Data.Tests
             Assert.True(segment.IsSecondGeoTextilePresent);
             Assert.False(segment.IsFirstGeoTextilePresent);
             Assert.Equal(" st ge kl", segment.GetSubSoilNames());
+            Assert.Equal(LayerTypes.SecondGeotextielLayer, segment.RevetmentProfile.GetAllGeoLayersLayers().Single().LayerType);
+            Assert.IsType<DerivedSoilData>(new RevetmentSoilLayer { SoilData = new DerivedSoilData() }.SoilData);
+        }
+
+        [Fact]
+        public void PartsMoveToTheirNewParent()
+        {
+            var from = new Area();
+            from.Add(new SubArea());
+            from.Add(new SubArea());
+            var to = new Area();
+
+            to.Add(from.SubAreas);
+            Assert.Empty(from.SubAreas);
+            Assert.All(to.SubAreas, subArea => Assert.Same(to, subArea.ParentArea));
+            to.Remove(to.SubAreas);
+            Assert.Empty(to.SubAreas);
+
+            var first = Model.CrossSection(Model.Segment(0, 0, 6, 2), Model.Segment(6, 2, 12, 4));
+            var second = new RevetmentCrossSectionInfo { RevetmentSegments = first.RevetmentSegments };
+            Assert.Empty(first.RevetmentSegments);
+            Assert.Equal(2, second.RevetmentSegments.Count);
         }
 
         [Fact]

@@ -14,6 +14,9 @@ namespace Steentoets.Data.Tests
             Assert.Equal(0.25, factors.Apply(0.3, SafetyFactorParameterTypes.CoverLayerThickness, AnalysisType.Design), 10);
             Assert.Equal(0.3, factors.Apply(0.3, SafetyFactorParameterTypes.CoverLayerThickness, AnalysisType.SafetyAssessment));
             Assert.Equal(0.0, factors.Apply(0.0, SafetyFactorParameterTypes.CoverLayerThickness, AnalysisType.Design));
+
+            factors.Set(SafetyFactorParameterTypes.FilterThickness, 0.05, 1.2, true);
+            Assert.Equal(0.2, factors.Apply(0.3, SafetyFactorParameterTypes.FilterThickness, AnalysisType.Design), 10);
         }
 
         [Fact]

@@ -273,7 +273,7 @@ namespace Steentoets.Data
 
                     if (validCoverlayerCodes.IsSatisfiedBy(coverlayercode))
                     {
-                        if (D15 < 0.00001)
+                        if (!D15.AlmostEquals(double.MinValue) && D15 < 0.00001)
                         {
                             results.Add(new ValidationResult
                             {
@@ -314,7 +314,7 @@ namespace Steentoets.Data
                             });
                             return results;
                         }
-                        if (D15 < 0.00050)
+                        if (!D15.AlmostEquals(double.MinValue) && D15 < 0.00050)
                         {
                             results.Add(new ValidationResult
                             {

@@ -681,10 +681,10 @@ namespace Steentoets.Data
             }
         }
 
-        public double HsAtHydraulicCondition => RevetmentSegment.ParentCrossSectionInfo.HydraulicCondition.GetSignificantWaveHeight(
+        public double HsAtHydraulicCondition => RevetmentSegment.ParentCrossSectionInfo.HydraulicCondition == null ? 1e30 : RevetmentSegment.ParentCrossSectionInfo.HydraulicCondition.GetSignificantWaveHeight(
            RevetmentSegment.GetHydraulicScenarioType(), DecisiveWaterLevel);
 
-        public double TpAtHydraulicCondition => RevetmentSegment.ParentCrossSectionInfo.HydraulicCondition.GetPeakPeriod(
+        public double TpAtHydraulicCondition => RevetmentSegment.ParentCrossSectionInfo.HydraulicCondition == null ? 1e30 : RevetmentSegment.ParentCrossSectionInfo.HydraulicCondition.GetPeakPeriod(
             RevetmentSegment.GetHydraulicScenarioType(), DecisiveWaterLevel);
 
         public double Beta { get; set; }

@@ -231,9 +231,9 @@ namespace Steentoets.Data
         /// Gets all geotextile layers.
         /// </summary>
         /// <returns>Returns all geotextile layers.</returns>
-        public IEnumerable<RevetmentSoilLayer> GetAllGeoLayersLayers()
+        public IEnumerable<RevetmentGeoTextileLayer> GetAllGeoLayersLayers()
         {
-            return RevetmentLayers.OfType<RevetmentSoilLayer>().Where(
+            return RevetmentLayers.OfType<RevetmentGeoTextileLayer>().Where(
                 s => s.LayerType == LayerTypes.FirstGeotextielLayer || s.LayerType == LayerTypes.SecondGeotextielLayer);
         }
 
@@ -301,7 +301,7 @@ namespace Steentoets.Data
             validationResults.AddRange(SetAndValidateFilterLayers());
 
             var message = GeoMessage.GenerateWarning();
-            if (!message.Equals(string.Empty, StringComparison.Ordinal))
+            if (Segment != null && !message.Equals(string.Empty, StringComparison.Ordinal))
             {
                 Segment.AreDefaultsSetGeoLayer = true;
                 Segment.DefaultsMessageGeoLayer = string.Format(message);

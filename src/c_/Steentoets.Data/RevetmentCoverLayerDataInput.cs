@@ -45,6 +45,7 @@ namespace Steentoets.Data
 
         #region Attributes
         private List<Hole> holes;
+        private double relativeOpenAreaInput = DefaultInvalidRelativeOpenArea;
         public double KTop = double.MinValue;
         public double KTopLangs = double.MinValue;
         public double KTopLangsTo = double.MinValue;
@@ -256,9 +257,11 @@ namespace Steentoets.Data
             if (!value.HasValue || value.Value.IsInvalidDoubleValue())
             {
                 RelativeOpenArea = DefaultInvalidRelativeOpenArea;
+                relativeOpenAreaInput = RelativeOpenArea;
                 return;
             }
             RelativeOpenArea = value.GetValueOrDefault() * conversionFactor;
+            relativeOpenAreaInput = RelativeOpenArea;
         }
 
         /// <summary>

@@ -153,7 +153,7 @@ namespace Steentoets.Data
         {
             var validationErrors = new List<ValidationResult>();
 
-            if (new AnyOfSpecification<double>(11.6, 11.7).IsSatisfiedBy(CoverLayerMaterial.Code()))
+            if (CoverLayerMaterial != null && new AnyOfSpecification<double>(11.6, 11.7).IsSatisfiedBy(CoverLayerMaterial.Code()))
             {
                 IsBlockInteractionGood = YesNoQuestionMark.No;
                 validationErrors.Add(
@@ -287,7 +287,7 @@ namespace Steentoets.Data
 
             if ((!HolesPresent() && (WidthJointsPerpendicularWaterLine < 1E-10 && WidthJointsParallelWaterLine < 1E-10)) || CoverLayerMaterial.IsCoverLayerColumn())
             {
-                var tmpisPbaOverlaging = CoverLayerMaterial.IsPBAOverlaging();
+                var tmpisPbaOverlaging = CoverLayerMaterial.IsPBAOverlaging() && !CalculateS().AlmostEquals(double.MinValue);
                 WidthJointsPerpendicularWaterLine = tmpisPbaOverlaging ? 0.8 * CalculateS() : CalculateS();
                 validationErrors.Add(
                     new ValidationResult
@@ -415,7 +415,7 @@ namespace Steentoets.Data
             }
             else
             {
-                if (!IsGrouted()
+                if (!IsGrouted() && CoverLayerMaterial != null
                     && CoverLayerType.GetCoverLayerTypeByCode(
                             CoverLayerMaterial.PrimaryID,
                             CoverLayerMaterial.SecondaryID,
@@ -448,7 +448,7 @@ namespace Steentoets.Data
                 return validationErrors;
             }
             var tmpisPbaOverlaging = CoverLayerMaterial.IsPBAOverlaging();
-            RelativeOpenArea = tmpisPbaOverlaging ? 0.8 * RelativeOpenArea : RelativeOpenArea;
+            RelativeOpenArea = tmpisPbaOverlaging && !relativeOpenAreaInput.AlmostEquals(double.MinValue) ? 0.8 * relativeOpenAreaInput : RelativeOpenArea;
 
             if (IsGrouted())
             {
@@ -641,6 +641,11 @@ namespace Steentoets.Data
         private IEnumerable<ValidationResult> SetAndValidateParameterD()
         {
             var validationErrors = new List<ValidationResult>();
+
+            if (CoverLayerMaterial == null)
+            {
+                return validationErrors;
+            }
 
             var sElement2Dom = new AnyOfSpecification<double>(35);
             var hierboven = sElement2Dom.IsSatisfiedBy(CoverLayerMaterial.Code());

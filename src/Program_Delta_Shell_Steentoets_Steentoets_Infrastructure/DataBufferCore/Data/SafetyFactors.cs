@@ -138,7 +138,7 @@ namespace Steentoets.Data
 
             internal double Reduce(double value)
             {
-                return value/Multiplication + Addition;
+                return value/Multiplication - Addition;
             }
 
             internal double Transform(double value)

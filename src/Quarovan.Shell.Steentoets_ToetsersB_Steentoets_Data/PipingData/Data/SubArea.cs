@@ -61,7 +61,7 @@ namespace Steentoets.Data
            }
            set
            {
-               foreach (var info in value as IList<RevetmentCrossSectionInfo> ?? value.ToList())
+               foreach (var info in value.ToList())
                {
                    AddRevetmentCrossSectionInfo(info);
                }
@@ -108,7 +108,7 @@ namespace Steentoets.Data
         public void AddRevetmentCrossSectionInfos(IEnumerable<RevetmentCrossSectionInfo> crossSectionInfos)
         {
 
-            var list = crossSectionInfos as IList<RevetmentCrossSectionInfo> ?? crossSectionInfos.ToList();
+            var list = crossSectionInfos.ToList();
             foreach (var crossSectionInfo in list)
             {
                 if (crossSectionInfo.ParentSubArea != null)
@@ -116,6 +116,10 @@ namespace Steentoets.Data
                     crossSectionInfo.ParentSubArea.RemoveRevetmentCrossSectionInfo(crossSectionInfo);
                 }
                 crossSectionInfo.ParentSubArea = this;
+                if (crossSectionInfo.LogAppender == null)
+                {
+                    crossSectionInfo.LogAppender = LogAppender;
+                }
             }
 
             revetmentCrossSections.AddRange(list);

@@ -87,14 +87,14 @@ namespace Steentoets.Data
 
         private void CheckLayerDataType(object value, Expression<Func<AbstractRevetmentLayer, object>> expression)
         {
-            if (value == null || value.GetType().IsAssignableFrom(LayerDataType))
+            if (value == null || (LayerDataType != null && LayerDataType.IsAssignableFrom(value.GetType())))
             {
                 return;
             }
 
             throw new ArgumentException(string.Format(
                 "value must be null or of type {0} when setting {1}, but is of type {2}",
-                LayerDataType.Name,
+                LayerDataType?.Name,
                 expression.Name,
                 value.GetType().Name));
         }

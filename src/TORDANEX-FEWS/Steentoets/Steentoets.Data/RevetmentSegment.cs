@@ -449,7 +449,7 @@ namespace Steentoets.Data
 
         public double StabilityFactor()
         {
-            if (GetCoverLayer() == null)
+            if (GetCoverLayer() == null || GetTopLayerMaterial() == null)
             {
                 return 1.0;
             }
@@ -494,7 +494,7 @@ namespace Steentoets.Data
             validationResult.AddRange(SetAndValidateTopLayerType(analysisType));
             ValidateFilterLayers(validationResult);
 
-            if (false == GetTopLayerMaterial().IsCoverLayerSuitableForSafetyAssessment())
+            if (GetTopLayerMaterial() == null || false == GetTopLayerMaterial().IsCoverLayerSuitableForSafetyAssessment())
             {
                 return validationResult;
             }

@@ -45,7 +45,7 @@ namespace Steentoets.Data
 
         public void SetMaintenanceObligation(ExperienceRemainingTypes? value)
         {
-            MaintenanceObligation = ExperienceRemainingTypes.Good;
+            MaintenanceObligation = value ?? DefaultMaintenanceObligation;
         }
 
         internal void SetFilter(ExperienceRemainingTypes? value)
@@ -153,6 +153,10 @@ namespace Steentoets.Data
             var results = new List<ValidationResult>();
 
             var onderhoudsplichtig = MaintenanceObligation;
+            if (onderhoudsplichtig != ExperienceRemainingTypes.Good)
+            {
+                return results;
+            }
 
             Filter = ExperienceRemainingTypes.Unknown;
 
