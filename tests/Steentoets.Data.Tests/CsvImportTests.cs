@@ -191,9 +191,11 @@ namespace Steentoets.Data.Tests
             Assert.Equal("Het bestand bestaat niet.", Assert.Throws<ApplicationException>(() => Read("/no/such/file.csv")).Message);
 
             string shortHeader = Write(Row(Assessment, 7).Skip(1).ToArray());
-            Assert.Equal(shortHeader + " : CsvHeaderErrorId", Assert.Throws<ApplicationException>(() => Read(shortHeader)).Message);
+            Assert.Equal(shortHeader + " : Het aantal kolommen van het bestand past niet bij het type analyse.", Assert.Throws<ApplicationException>(() => Read(shortHeader)).Message);
 
-            Assert.Throws<FormatException>(() => Read(Write(Row(Design, 7, Design.Code, "26")), AnalysisType.SafetyAssessment));
+            string designFile = Write(Row(Design, 7, Design.Code, "26"));
+            Assert.Equal(designFile + " : Het aantal kolommen van het bestand past niet bij het type analyse.",
+                Assert.Throws<ApplicationException>(() => Read(designFile, AnalysisType.SafetyAssessment)).Message);
 
             var input = new FillInputFromImportedInput(Write(Row(Assessment, 7)), AnalysisType.SafetyAssessment);
             Assert.Equal("Geen segmenten gevonden voor dwarsprofiel 9.", Assert.Throws<ApplicationException>(() => input.FillCrossSectionWithId(9)).Message);

@@ -20,6 +20,8 @@ namespace Steentoets.Data.Tests
             Assert.Equal(TransitionStructureType.b1, DataTypesConverters.ConvertToTransitionStructureType("B1"));
             Assert.Equal(ExperienceTransitionStructureTypes.Unknown, DataTypesConverters.ConvertToExperienceTransitionStructureTypes("?"));
             Assert.Equal(ExperienceSpacerTypes.None, DataTypesConverters.ConvertToExperienceSpacerTypes("?"));
+            Assert.Equal(YesNoQuestionMark.Yes, DataTypesConverters.ConvertStringToTypeYesNoQuestionMark(" j "));
+            Assert.Equal(YesNoQuestionMark.None, DataTypesConverters.ConvertStringToTypeYesNoQuestionMark(null));
         }
 
         [Fact]
@@ -29,6 +31,7 @@ namespace Steentoets.Data.Tests
             Assert.Equal(CrossSectionType.Breakwater, DataTypesConverters.ConvertToCrossSectionType("ja"));
             Assert.Equal(CrossSectionType.Dike, DataTypesConverters.ConvertToCrossSectionType("nee"));
             Assert.Equal(CrossSectionType.Unknown, DataTypesConverters.ConvertToCrossSectionType(""));
+            Assert.Equal(CrossSectionType.Unknown, DataTypesConverters.ConvertToCrossSectionType(null));
             Assert.Equal("havendam", DataTypesConverters.ConvertCrossSectionTypeToString(
                 DataTypesConverters.ConvertToCrossSectionType("havendam")));
         }

@@ -107,6 +107,9 @@ namespace Steentoets.Data.Tests
             Assert.Equal(2, calculation.ValidationResultsCount(first));
             Assert.True(calculation.ContainsValidationResultFor(first));
             Assert.False(calculation.ContainsValidationResultFor(second));
+            calculation.AddValidationResults(new[] { new ValidationResult { MessageType = ValidationResultType.Warning, Tag = second, Text = "let op" } });
+            calculation.AddLogInfo(new LogMessage(LogMessageType.Error, first, "fout in de berekening"));
+            Assert.False(calculation.ContainsValidationResultFor(second));
             Assert.True(calculation.ContainsRevetmentSegmentResultFor(crossSection, second));
             Assert.Equal(2, results.Count);
             Assert.NotSame(stored[0], results[0]);

@@ -320,7 +320,7 @@ namespace Steentoets.Data
             if (validationResults.ContainsKey(subject))
             {
                 var validationMessages = validationResults[subject].ToList();
-                var logMessagesSegment = logMessages.ToList();
+                var logMessagesSegment = GetLogMessagesRevetmentSegment(subject, LogMessageType.Error).ToList();
                 return validationMessages.Any(msg => msg.MessageType == ValidationResultType.Error) ||
                        logMessagesSegment.Any(msg => msg.MessageType == LogMessageType.Error);
             }

@@ -2,15 +2,15 @@ namespace Steentoets.Data
 {
     public class ImportFromXML
     {
-        public void MapModelAndInitialize(string xml)
+        public Area MapModelAndInitialize(string xml)
         {
             var area = new Area();
-            MapDataModelAndInitialize(area);
+            return MapDataModelAndInitialize(area);
         }
 
         public void ValidateDataModel(Area area) { }
 
-        private void MapDataModelAndInitialize(Area xmlInputArea)
+        private Area MapDataModelAndInitialize(Area xmlInputArea)
         {
             var inputArea = new Area();
 
@@ -38,6 +38,8 @@ namespace Steentoets.Data
                     }
                 }
             }
+
+            return inputArea;
         }
     }
 }

@@ -15,7 +15,7 @@ namespace Steentoets.Data
             : base(typeof(RevetmentAsphaltData)) { }
 
 
-        [XmlAttribute("AsphaltData")]
+        [XmlElement("AsphaltData")]
         public RevetmentAsphaltData AsphaltData
         {
             get { return LayerData as RevetmentAsphaltData; }

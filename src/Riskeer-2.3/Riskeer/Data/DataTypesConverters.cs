@@ -130,6 +130,8 @@ namespace Steentoets.Data
         public static YesNoQuestionMark ConvertStringToTypeYesNoQuestionMark(string value)
         {
             YesNoQuestionMark result = YesNoQuestionMark.None;
+            if (string.IsNullOrEmpty(value)) return result;
+            value = PrepareValueForConversion(value);
             if (value.ToLower().Equals("j") ||
                 value.ToLower().Equals("ja") ||
                 value.ToLower().Equals("y") ||
@@ -363,7 +365,7 @@ namespace Steentoets.Data
                 case SubSoilType.BrickLayer:
                     return "vl";
                 case SubSoilType.Sand:
-                    return "";
+                    return "za";
                 case SubSoilType.SandAsphalt:
                     return "as";
                 default:
@@ -568,6 +570,11 @@ namespace Steentoets.Data
                         subsoillist.Add(SubSoilType.SandAsphalt);
                         break;
 
+                    case ("za"):
+                    case ("zand"):
+                        subsoillist.Add(SubSoilType.Sand);
+                        break;
+
                     default:
                         subsoillist.Add(SubSoilType.Unknown);
                         break;
@@ -717,6 +724,7 @@ namespace Steentoets.Data
         /// <returns>A <see cref="CrossSectionType"/>.</returns>
         public static CrossSectionType ConvertToCrossSectionType(string value)
         {
+            if (string.IsNullOrEmpty(value)) return CrossSectionType.Unknown;
             value =PrepareValueForConversion(value);
             YesNoQuestionMark dijkOfHavendam = ConvertToYesNoQuestionMarkHavendam(value);
             switch (dijkOfHavendam)

@@ -27,7 +27,7 @@ namespace Steentoets.Data
         /// Gets or sets the geo textile data.
         /// </summary>
         /// <value>The geo textile data.</value>
-        [XmlAttribute("GeoTextileData")]
+        [XmlElement("GeoTextileData")]
         public RevetmentGeoTextileData GeoTextileData
         {
             get

@@ -362,7 +362,7 @@ namespace Steentoets.Data
       
         private double GetBetaDijkNormaal()
         {
-            for (int i = this.CurrentRowIndex; i < this.data.Count; i++)
+            for (int i = this.CurrentRowIndex; i >= 0 && i < this.data.Count; i++)
             {
                 if (!this.data[i].Beta_dijk_ti.Equals(1e30))
                 {
@@ -375,7 +375,7 @@ namespace Steentoets.Data
 
         private double GetZbodem()
         {
-            for (int i = this.CurrentRowIndex; i < this.data.Count; i++)
+            for (int i = this.CurrentRowIndex; i >= 0 && i < this.data.Count; i++)
             {
                 if (!this.data[i].Z_bodem_ti.Equals(1e30))
                 {
@@ -398,7 +398,7 @@ namespace Steentoets.Data
 
         private double GetStormDuration()
         {
-            for (int i = this.CurrentRowIndex; i < this.data.Count; i++)
+            for (int i = this.CurrentRowIndex; i >= 0 && i < this.data.Count; i++)
             {
                 if (!this.data[i].stormduur_i.Equals(1e30))
                 {
@@ -411,7 +411,7 @@ namespace Steentoets.Data
 
         private double GetRhoWater()
         {
-            for (int i = this.CurrentRowIndex; i < this.data.Count; i++)
+            for (int i = this.CurrentRowIndex; i >= 0 && i < this.data.Count; i++)
             {
                 if (!this.data[i].rho_water_i.Equals(1e30))
                 {
@@ -454,57 +454,57 @@ namespace Steentoets.Data
 
         private bool GetIncludeExtraReserve()
         {
-            return this.data[this.CurrentRowIndex].extra_reserve_i;
+            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].extra_reserve_i : false;
         }
 
         private MeasuringMethodBreuksteenType GetIncludeMeasuringMethodBreuksteen()
         {
-            return this.data[this.CurrentRowIndex].meetmethode_breuksteen_i;
+            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].meetmethode_breuksteen_i : MeasuringMethodBreuksteenType.Reference;
         }
 
         private double GetDeltaPBA()
         {
-            return this.data[this.CurrentRowIndex].DeltaPBA;
+            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].DeltaPBA : 1e30;
         }
 
         private double GetEPBA()
         {
-            return this.data[this.CurrentRowIndex].EPBA;
+            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].EPBA : 1e30;
         }
 
         private double GetCPBASand()
         {
-            return this.data[this.CurrentRowIndex].CPBASand;
+            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].CPBASand : 1e30;
         }
 
         private double GetCPBAClay()
         {
-            return this.data[this.CurrentRowIndex].CPBAClay;
+            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].CPBAClay : 1e30;
         }
 
         private double GetCPBAFilter()
         {
-            return this.data[this.CurrentRowIndex].CPBAFilter;
+            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].CPBAFilter : 1e30;
         }
 
         private double GetQPBA()
         {
-            return this.data[this.CurrentRowIndex].QPBA;
+            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].QPBA : 1e30;
         }
 
         private double GetNuPoissonPBA()
         {
-            return this.data[this.CurrentRowIndex].NuPoissonPBA;
+            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].NuPoissonPBA : 1e30;
         }
 
         private double GetFactorGradingPBA()
         {
-            return this.data[this.CurrentRowIndex].FactorGradingPBA;
+            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].FactorGradingPBA : 1e30;
         }
 
         private bool GetIsPBAPresent()
         {
-            return this.data[this.CurrentRowIndex].IsPBAPresent;
+            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].IsPBAPresent : false;
         }
 
         private bool GetIncludeNewSlipMethod()
@@ -518,7 +518,7 @@ namespace Steentoets.Data
 
         private double GetAverageHighWaterLevel()
         {
-            for (int i = this.CurrentRowIndex; i < this.data.Count; i++)
+            for (int i = this.CurrentRowIndex; i >= 0 && i < this.data.Count; i++)
             {
                 if (!this.data[i].GHW_i.Equals(1e30))
                 {
@@ -530,7 +530,7 @@ namespace Steentoets.Data
 
         private double GetAverageLowWaterLevel()
         {
-            for (int i = this.CurrentRowIndex; i < this.data.Count; i++)
+            for (int i = this.CurrentRowIndex; i >= 0 && i < this.data.Count; i++)
             {
                 if (!this.data[i].GLW_i.Equals(1e30))
                 {
@@ -580,7 +580,7 @@ namespace Steentoets.Data
 
         private double GetTanaBodem()
         {
-            for (int i = this.CurrentRowIndex; i < this.data.Count; i++)
+            for (int i = this.CurrentRowIndex; i >= 0 && i < this.data.Count; i++)
             {
                 if (!this.data[i].Tana_bodem_ti.Equals(1e30))
                 {
@@ -597,7 +597,7 @@ namespace Steentoets.Data
             {
                 return this.data[this.currentRowIndex].Breedte_kering_ti;
             }
-            return this.data[0].Breedte_kering_ti;
+            return this.data.Count > 0 ? this.data[0].Breedte_kering_ti : YesNoQuestionMark.No;
         }
 
         private SegmentTypes ConvertToSegmentType(string value)
@@ -1644,10 +1644,9 @@ namespace Steentoets.Data
                 using (var csv = new CsvReader(new StreamReader(fileName), true, ';'))
                 {
                     var headerFieldNames = csv.GetFieldHeaders();
-                    if (!((headerFieldNames.Count() == expectedNumberOfHeadersAssessment)
-                        || (headerFieldNames.Count() == expectedNumberOfHeadersDesign)))
+                    if (headerFieldNames.Count() != (analysisType == AnalysisType.Design ? expectedNumberOfHeadersDesign : expectedNumberOfHeadersAssessment))
                     {
-                        throw new ApplicationException(String.Format("{0} : {1}", fileName, "CsvHeaderErrorId"));
+                        throw new ApplicationException(String.Format("{0} : {1}", fileName, ResourceManager.GetResourceString("CsvHeaderErrorId")));
                     }
 
                     while (csv.ReadNextRecord())
