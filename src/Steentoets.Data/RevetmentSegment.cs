@@ -222,7 +222,7 @@ namespace Steentoets.Data
         public void SetAanlegJaar(int? value)
         {
             if (false == value.HasValue || 
-                double.IsNaN(value.Value) || value.Value == 1e+30)
+                double.IsNaN(value.Value) || value.Value == InvalidValues.CInvalid)
             {
                 aanlegJaar = DefaultAanlegJaar;
                 LogAppender.LogInfo(this, string.Format(ResourceManager.GetResourceString(LanguageConstants.DefaultAanlegJaarValueIsSetID), AanlegJaar));
@@ -641,7 +641,7 @@ namespace Steentoets.Data
         {
             if (ParentCrossSectionInfo == null)
             {
-                return 1e+30;
+                return InvalidValues.CInvalid;
             }
             return ParentCrossSectionInfo.DetermineZoVoorSegmentType(types, this, hMWS_i, tana_fict_i, x_fiwmax);
         }

@@ -208,7 +208,7 @@ namespace Steentoets.Data
                 var value = RevetmentSegment.GetCoverLayer().CoverLayerData.UnevenessSurfaceBreakwater;
                 if (Math.Abs(value - double.MinValue) < 0.0000000001)
                 {
-                    value = 1e30;
+                    value = InvalidValues.CInvalid;
                 }
 
                 return value;
@@ -224,14 +224,14 @@ namespace Steentoets.Data
                     var value = RevetmentSegment.DepthGrouting;
                     if (Math.Abs(value - double.MinValue) < 0.0000000001)
                     {
-                        value = 1e30;
+                        value = InvalidValues.CInvalid;
                     }
 
                     return value;
                 }
                 catch (Exception)
                 {
-                    return 1e30;
+                    return InvalidValues.CInvalid;
                 }
             }
         }
@@ -245,14 +245,14 @@ namespace Steentoets.Data
                     var value = RevetmentSegment.ThicknessBreuksteenLayer;
                     if (Math.Abs(value - double.MinValue) < 0.0000000001)
                     {
-                        value = 1e30;
+                        value = InvalidValues.CInvalid;
                     }
 
                     return value;
                 }
                 catch (Exception)
                 {
-                    return 1e30;
+                    return InvalidValues.CInvalid;
                 }
             }
         }
@@ -294,7 +294,7 @@ namespace Steentoets.Data
                 var value = RevetmentSegment.GetUpperFilterLayer().SoilData.ThicknessFilterLayer;
                 if (Math.Abs(value - double.MinValue) < 0.0000000001)
                 {
-                    value = 1e30;
+                    value = InvalidValues.CInvalid;
                 }
 
                 return value;
@@ -322,7 +322,7 @@ namespace Steentoets.Data
                 var value = RevetmentSegment.GetUpperFilterLayer().SoilData.D15;
                 if (Math.Abs(value - double.MinValue) < 0.0000000001)
                 {
-                    value = 1e30;
+                    value = InvalidValues.CInvalid;
                 }
 
                 return value;
@@ -338,7 +338,7 @@ namespace Steentoets.Data
                 var value = RevetmentSegment.GetUpperFilterLayer().SoilData.D50;
                 if (Math.Abs(value - double.MinValue) < 0.0000000001)
                 {
-                    value = 1e30;
+                    value = InvalidValues.CInvalid;
                 }
 
                 return value;
@@ -359,7 +359,7 @@ namespace Steentoets.Data
                 var value = RevetmentSegment.GetUpperFilterLayer().SoilData.Af;
                 if (Math.Abs(value - double.MinValue) < 0.0000000001)
                 {
-                    value = 1e30;
+                    value = InvalidValues.CInvalid;
                 }
 
                 return value;
@@ -375,7 +375,7 @@ namespace Steentoets.Data
                 var value = RevetmentSegment.GetUpperFilterLayer().SoilData.Bf;
                 if (Math.Abs(value - double.MinValue) < 0.0000000001)
                 {
-                    value = 1e30;
+                    value = InvalidValues.CInvalid;
                 }
 
                 return value;
@@ -391,7 +391,7 @@ namespace Steentoets.Data
                 var value = RevetmentSegment.GetUpperFilterLayer().SoilData.Kf;
                 if (Math.Abs(value - double.MinValue) < 0.0000000001)
                 {
-                    value = 1e30;
+                    value = InvalidValues.CInvalid;
                 }
 
                 return value;
@@ -412,7 +412,7 @@ namespace Steentoets.Data
                 var value = RevetmentSegment.GetSecondFilterLayer().SoilData.ThicknessFilterLayer;
                 if (Math.Abs(value - double.MinValue) < 0.0000000001)
                 {
-                    value = 1e30;
+                    value = InvalidValues.CInvalid;
                 }
 
                 return value;
@@ -440,7 +440,7 @@ namespace Steentoets.Data
                 var value = RevetmentSegment.GetSecondFilterLayer().SoilData.D15;
                 if (Math.Abs(value - double.MinValue) < 0.0000000001)
                 {
-                    value = 1e30;
+                    value = InvalidValues.CInvalid;
                 }
 
                 return value;
@@ -456,7 +456,7 @@ namespace Steentoets.Data
                 var value = RevetmentSegment.GetSecondFilterLayer().SoilData.D50;
                 if (Math.Abs(value - double.MinValue) < 0.0000000001)
                 {
-                    value = 1e30;
+                    value = InvalidValues.CInvalid;
                 }
 
                 return value;
@@ -472,7 +472,7 @@ namespace Steentoets.Data
                 var value = RevetmentSegment.GetSecondFilterLayer().SoilData.Porosity;
                 if (Math.Abs(value - double.MinValue) < 0.0000000001)
                 {
-                    value = 1e30;
+                    value = InvalidValues.CInvalid;
                 }
 
                 return value;
@@ -488,7 +488,7 @@ namespace Steentoets.Data
                 var value = RevetmentSegment.GetSecondFilterLayer().SoilData.Af;
                 if (Math.Abs(value - double.MinValue) < 0.0000000001)
                 {
-                    value = 1e30;
+                    value = InvalidValues.CInvalid;
                 }
 
                 return value;
@@ -504,7 +504,7 @@ namespace Steentoets.Data
                 var value = RevetmentSegment.GetSecondFilterLayer().SoilData.Bf;
                 if (Math.Abs(value - double.MinValue) < 0.0000000001)
                 {
-                    value = 1e30;
+                    value = InvalidValues.CInvalid;
                 }
 
                 return value;
@@ -520,7 +520,7 @@ namespace Steentoets.Data
                 var value = RevetmentSegment.GetSecondFilterLayer().SoilData.Kf;
                 if (Math.Abs(value - double.MinValue) < 0.0000000001)
                 {
-                    value = 1e30;
+                    value = InvalidValues.CInvalid;
                 }
 
                 return value;
@@ -648,7 +648,7 @@ namespace Steentoets.Data
             {
                 if (RevetmentSegment.ParentCrossSectionInfo.HydraulicCondition == null)
                 {
-                    return 1e30;
+                    return InvalidValues.CInvalid;
                 }
 
                 if (RevetmentSegment.IsAreaLake())
@@ -666,7 +666,7 @@ namespace Steentoets.Data
             {
                 if (RevetmentSegment.ParentCrossSectionInfo.HydraulicCondition == null)
                 {
-                    return 1e30;
+                    return InvalidValues.CInvalid;
                 }
 
                 return RevetmentSegment.ParentCrossSectionInfo.HydraulicCondition.NormativeWaterLevel;
@@ -681,10 +681,10 @@ namespace Steentoets.Data
             }
         }
 
-        public double HsAtHydraulicCondition => RevetmentSegment.ParentCrossSectionInfo.HydraulicCondition == null ? 1e30 : RevetmentSegment.ParentCrossSectionInfo.HydraulicCondition.GetSignificantWaveHeight(
+        public double HsAtHydraulicCondition => RevetmentSegment.ParentCrossSectionInfo.HydraulicCondition == null ? InvalidValues.CInvalid : RevetmentSegment.ParentCrossSectionInfo.HydraulicCondition.GetSignificantWaveHeight(
            RevetmentSegment.GetHydraulicScenarioType(), DecisiveWaterLevel);
 
-        public double TpAtHydraulicCondition => RevetmentSegment.ParentCrossSectionInfo.HydraulicCondition == null ? 1e30 : RevetmentSegment.ParentCrossSectionInfo.HydraulicCondition.GetPeakPeriod(
+        public double TpAtHydraulicCondition => RevetmentSegment.ParentCrossSectionInfo.HydraulicCondition == null ? InvalidValues.CInvalid : RevetmentSegment.ParentCrossSectionInfo.HydraulicCondition.GetPeakPeriod(
             RevetmentSegment.GetHydraulicScenarioType(), DecisiveWaterLevel);
 
         public double Beta { get; set; }
@@ -696,7 +696,7 @@ namespace Steentoets.Data
             get
             {
                 return RevetmentSegment.ParentCrossSectionInfo.HydraulicCondition == null
-                    ? 1e30
+                    ? InvalidValues.CInvalid
                     : RevetmentSegment.ParentCrossSectionInfo.HydraulicCondition.FlowVelocity;
             }
         }
@@ -768,7 +768,7 @@ namespace Steentoets.Data
             {
                 if (RevetmentSegment.GetAnalysisType() == AnalysisType.Design)
                 {
-                    if (!DOver.Equals(1e30))
+                    if (!DOver.Equals(InvalidValues.CInvalid))
                     {
                         if (RevetmentSegment.GetTopLayerCode() == 35 || RevetmentSegment.HasCoverLayerMaterialPBAOverlaging())
                         {
@@ -779,7 +779,7 @@ namespace Steentoets.Data
                     }
                 }
 
-                return 1e30;
+                return InvalidValues.CInvalid;
             }
         }
 
@@ -858,7 +858,7 @@ namespace Steentoets.Data
             get
             {
                 var value = RevetmentSegment.GetCoverLayer().CoverLayerData.KTopStoot;
-                return Math.Abs(value - double.MinValue) < 0.0000000001 ? 1e30 : value;
+                return Math.Abs(value - double.MinValue) < 0.0000000001 ? InvalidValues.CInvalid : value;
             }
         }
 
@@ -867,7 +867,7 @@ namespace Steentoets.Data
             get
             {
                 var value = RevetmentSegment.GetCoverLayer().CoverLayerData.KTopStootTo;
-                return Math.Abs(value - double.MinValue) < 0.0000000001 ? 1e30 : value;
+                return Math.Abs(value - double.MinValue) < 0.0000000001 ? InvalidValues.CInvalid : value;
             }
         }
 
@@ -876,7 +876,7 @@ namespace Steentoets.Data
             get
             {
                 var value = RevetmentSegment.GetCoverLayer().CoverLayerData.KTopLangs;
-                return Math.Abs(value - double.MinValue) < 0.0000000001 ? 1e30 : value;
+                return Math.Abs(value - double.MinValue) < 0.0000000001 ? InvalidValues.CInvalid : value;
             }
         }
 
@@ -885,7 +885,7 @@ namespace Steentoets.Data
             get
             {
                 var value = RevetmentSegment.GetCoverLayer().CoverLayerData.KTopLangsTo;
-                return Math.Abs(value - double.MinValue) < 0.0000000001 ? 1e30 : value;
+                return Math.Abs(value - double.MinValue) < 0.0000000001 ? InvalidValues.CInvalid : value;
             }
         }
 
@@ -894,7 +894,7 @@ namespace Steentoets.Data
             get
             {
                 var value = RevetmentSegment.GetCoverLayer().CoverLayerData.KTop;
-                return Math.Abs(value - double.MinValue) < 0.0000000001 ? 1e30 : value;
+                return Math.Abs(value - double.MinValue) < 0.0000000001 ? InvalidValues.CInvalid : value;
             }
         }
 
@@ -903,7 +903,7 @@ namespace Steentoets.Data
             get
             {
                 var value = RevetmentSegment.GetCoverLayer().CoverLayerData.KTopTo;
-                return Math.Abs(value - double.MinValue) < 0.0000000001 ? 1e30 : value;
+                return Math.Abs(value - double.MinValue) < 0.0000000001 ? InvalidValues.CInvalid : value;
             }
         }
 
@@ -918,7 +918,7 @@ namespace Steentoets.Data
                 {
                     var hole = RevetmentSegment.GetCoverLayer().CoverLayerData.GetHole(0);
                     value = hole?.KTopGat ?? 0;
-                    return Math.Abs(value - double.MinValue) < 0.0000000001 ? 1e30 : value;
+                    return Math.Abs(value - double.MinValue) < 0.0000000001 ? InvalidValues.CInvalid : value;
                 }
                 else
                 {
@@ -936,7 +936,7 @@ namespace Steentoets.Data
                 {
                     var hole = RevetmentSegment.GetCoverLayer().CoverLayerData.GetHole(0);
                     value = hole?.KTopGatTo ?? 0;
-                    return Math.Abs(value - double.MinValue) < 0.0000000001 ? 1e30 : value;
+                    return Math.Abs(value - double.MinValue) < 0.0000000001 ? InvalidValues.CInvalid : value;
                 }
                 else
                 {
@@ -954,7 +954,7 @@ namespace Steentoets.Data
                 {
                     var hole = RevetmentSegment.GetCoverLayer().CoverLayerData.GetHole(1);
                     value = hole?.KTopGat ?? 0;
-                    return Math.Abs(value - double.MinValue) < 0.0000000001 ? 1e30 : value;
+                    return Math.Abs(value - double.MinValue) < 0.0000000001 ? InvalidValues.CInvalid : value;
                 }
                 else
                 {
@@ -972,7 +972,7 @@ namespace Steentoets.Data
                 {
                     var hole = RevetmentSegment.GetCoverLayer().CoverLayerData.GetHole(1);
                     value = hole?.KTopGatTo ?? 0;
-                    return Math.Abs(value - double.MinValue) < 0.0000000001 ? 1e30 : value;
+                    return Math.Abs(value - double.MinValue) < 0.0000000001 ? InvalidValues.CInvalid : value;
                 }
                 else
                 {
@@ -990,7 +990,7 @@ namespace Steentoets.Data
                 {
                     var hole = RevetmentSegment.GetCoverLayer().CoverLayerData.GetHole(2);
                     value = hole?.KTopGat ?? 0;
-                    return Math.Abs(value - double.MinValue) < 0.0000000001 ? 1e30 : value;
+                    return Math.Abs(value - double.MinValue) < 0.0000000001 ? InvalidValues.CInvalid : value;
                 }
                 else
                 {
@@ -1008,7 +1008,7 @@ namespace Steentoets.Data
                 {
                     var hole = RevetmentSegment.GetCoverLayer().CoverLayerData.GetHole(2);
                     value = hole?.KTopGatTo ?? 0;
-                    return Math.Abs(value - double.MinValue) < 0.0000000001 ? 1e30 : value;
+                    return Math.Abs(value - double.MinValue) < 0.0000000001 ? InvalidValues.CInvalid : value;
                 }
                 else
                 {
@@ -1022,7 +1022,7 @@ namespace Steentoets.Data
             get
             {
                 var value = RevetmentSegment.GetCoverLayer().CoverLayerData.LeakageLength;
-                return Math.Abs(value - double.MinValue) < 0.0000000001 ? 1e30 : value;
+                return Math.Abs(value - double.MinValue) < 0.0000000001 ? InvalidValues.CInvalid : value;
             }
         }
 
@@ -1031,7 +1031,7 @@ namespace Steentoets.Data
             get
             {
                 var value = RevetmentSegment.GetCoverLayer().CoverLayerData.LeakageLengthEnlargedCoverLayerThickness;
-                return Math.Abs(value - double.MinValue) < 0.0000000001 ? 1e30 : value;
+                return Math.Abs(value - double.MinValue) < 0.0000000001 ? InvalidValues.CInvalid : value;
             }
         }
 
@@ -1065,13 +1065,13 @@ namespace Steentoets.Data
 
         public double Fbeta { get; set; }
 
-        public double MWS_dijk => CrossSectionType == CrossSectionType.Breakwater ? 1e30 : hMWS;
+        public double MWS_dijk => CrossSectionType == CrossSectionType.Breakwater ? InvalidValues.CInvalid : hMWS;
 
-        public double f_g_t_dijk => CrossSectionType == CrossSectionType.Breakwater ? 1e30 : f_g_t_eenvoudig;
+        public double f_g_t_dijk => CrossSectionType == CrossSectionType.Breakwater ? InvalidValues.CInvalid : f_g_t_eenvoudig;
 
-        public double f_t_o_dijk => CrossSectionType == CrossSectionType.Breakwater ? 1e30 : f_t_o_eenvoudig;
+        public double f_t_o_dijk => CrossSectionType == CrossSectionType.Breakwater ? InvalidValues.CInvalid : f_t_o_eenvoudig;
 
-        public double d_over_dijk => CrossSectionType == CrossSectionType.Breakwater ? 1e30 : DOver;
+        public double d_over_dijk => CrossSectionType == CrossSectionType.Breakwater ? InvalidValues.CInvalid : DOver;
 
         public double Bberm_tot { get; set; }
 
@@ -1107,17 +1107,17 @@ namespace Steentoets.Data
         public SteilStijghoogteFrontData SteilStijghoogteFront { get; set; }
 
         // ReSharper disable once InconsistentNaming
-        public double x_fimax => GolfklapI?.x_fimax ?? 1e30;
+        public double x_fimax => GolfklapI?.x_fimax ?? InvalidValues.CInvalid;
 
-        public double Fi_k => GolfklapI?.fi_k ?? 1e30;
+        public double Fi_k => GolfklapI?.fi_k ?? InvalidValues.CInvalid;
 
-        public double B_klap => GolfklapI?.B_klap50p ?? 1e30;
+        public double B_klap => GolfklapI?.B_klap50p ?? InvalidValues.CInvalid;
 
         public double Fi_wmax_K1Z
         {
             get
             {
-                var result = 1e30;
+                var result = InvalidValues.CInvalid;
                 if (GolfklapI != null)
                 {
                     result = GolfklapI.Fi_wmax_K1Z;
@@ -1131,7 +1131,7 @@ namespace Steentoets.Data
         {
             get
             {
-                var result = 1e30;
+                var result = InvalidValues.CInvalid;
                 if (GolfklapI != null)
                 {
                     result = GolfklapI.Fi_wmax_K1L;
@@ -1145,7 +1145,7 @@ namespace Steentoets.Data
         {
             get
             {
-                var result = 1e30;
+                var result = InvalidValues.CInvalid;
                 if (GolfKapII != null)
                 {
                     result = GolfKapII.Fi_wmax_K2;
@@ -1159,7 +1159,7 @@ namespace Steentoets.Data
         {
             get
             {
-                var result = 1e30;
+                var result = InvalidValues.CInvalid;
                 if (HoogStijghoogteFront != null)
                 {
                     result = HoogStijghoogteFront.Fi_b2p;
@@ -1173,7 +1173,7 @@ namespace Steentoets.Data
         {
             get
             {
-                var result = 1e30;
+                var result = InvalidValues.CInvalid;
                 if (HoogStijghoogteFront != null)
                 {
                     result = HoogStijghoogteFront.Fi_wmax_HF;
@@ -1187,7 +1187,7 @@ namespace Steentoets.Data
         {
             get
             {
-                var result = 1e30;
+                var result = InvalidValues.CInvalid;
                 if (SteilStijghoogteFront != null)
                 {
                     result = SteilStijghoogteFront.Fi_b2p;
@@ -1201,7 +1201,7 @@ namespace Steentoets.Data
         {
             get
             {
-                var result = 1e30;
+                var result = InvalidValues.CInvalid;
                 if (SteilStijghoogteFront != null)
                 {
                     result = SteilStijghoogteFront.tan_thetaf;
@@ -1215,7 +1215,7 @@ namespace Steentoets.Data
         {
             get
             {
-                var result = 1e30;
+                var result = InvalidValues.CInvalid;
                 if (SteilStijghoogteFront != null)
                 {
                     result = SteilStijghoogteFront.fi_min;
@@ -1229,7 +1229,7 @@ namespace Steentoets.Data
         {
             get
             {
-                var result = 1e30;
+                var result = InvalidValues.CInvalid;
                 if (SteilStijghoogteFront != null)
                 {
                     result = SteilStijghoogteFront.x_s;
@@ -1243,7 +1243,7 @@ namespace Steentoets.Data
         {
             get
             {
-                var result = 1e30;
+                var result = InvalidValues.CInvalid;
                 if (SteilStijghoogteFront != null)
                 {
                     result = SteilStijghoogteFront.Fi_wmax_SF;
@@ -1268,20 +1268,20 @@ namespace Steentoets.Data
                     return ZijdeType == SlopeType.OuterSlope ? MWS_dam_bu : MWS_dam_bi;
                 }
 
-                return 1e30;
+                return InvalidValues.CInvalid;
             }
         }
 
-        public double MWS_dam_bu => CrossSectionType != CrossSectionType.Breakwater || ZijdeType != SlopeType.OuterSlope ? 1e30 : hMWS;
+        public double MWS_dam_bu => CrossSectionType != CrossSectionType.Breakwater || ZijdeType != SlopeType.OuterSlope ? InvalidValues.CInvalid : hMWS;
 
         public double MWS_dam_bi => CrossSectionType != CrossSectionType.Breakwater ||
-                                            (ZijdeType != SlopeType.InnerSlope) ? 1e30 : hMWS;
+                                            (ZijdeType != SlopeType.InnerSlope) ? InvalidValues.CInvalid : hMWS;
 
         public double f_g_t_dam_bi => CrossSectionType != CrossSectionType.Breakwater ||
-                                      (ZijdeType != SlopeType.InnerSlope) ? 1e30 : f_g_t_eenvoudig;
+                                      (ZijdeType != SlopeType.InnerSlope) ? InvalidValues.CInvalid : f_g_t_eenvoudig;
 
         public double f_g_t_dam_bu => CrossSectionType != CrossSectionType.Breakwater ||
-                                      (ZijdeType != SlopeType.OuterSlope) ? 1e30 : f_g_t_eenvoudig;
+                                      (ZijdeType != SlopeType.OuterSlope) ? InvalidValues.CInvalid : f_g_t_eenvoudig;
 
         public double f_g_t_dam
         {
@@ -1292,15 +1292,15 @@ namespace Steentoets.Data
                     return ZijdeType == SlopeType.OuterSlope ? f_g_t_dam_bu : f_g_t_dam_bi;
                 }
 
-                return 1e30;
+                return InvalidValues.CInvalid;
             }
         }
 
         public double f_t_o_dam_bi => CrossSectionType != CrossSectionType.Breakwater ||
-                                      (ZijdeType != SlopeType.InnerSlope) ? 1e30 : f_t_o_eenvoudig;
+                                      (ZijdeType != SlopeType.InnerSlope) ? InvalidValues.CInvalid : f_t_o_eenvoudig;
 
         public double f_t_o_dam_bu => CrossSectionType != CrossSectionType.Breakwater ||
-                                      (ZijdeType != SlopeType.OuterSlope) ? 1e30 : f_t_o_eenvoudig;
+                                      (ZijdeType != SlopeType.OuterSlope) ? InvalidValues.CInvalid : f_t_o_eenvoudig;
 
         public double f_t_o_dam
         {
@@ -1311,7 +1311,7 @@ namespace Steentoets.Data
                     return ZijdeType == SlopeType.OuterSlope ? f_t_o_dam_bu : f_t_o_dam_bi;
                 }
 
-                return 1e30;
+                return InvalidValues.CInvalid;
             }
         }
 
@@ -1324,7 +1324,7 @@ namespace Steentoets.Data
                     return DOver;
                 }
 
-                return 1e30;
+                return InvalidValues.CInvalid;
             }
         }
 
@@ -1358,7 +1358,7 @@ namespace Steentoets.Data
             get
             {
                 var value = RevetmentSegment.GetCoverLayer().CoverLayerData.ResultVGDMeasurement;
-                return Math.Abs(value - double.MinValue) < 0.0000000001 ? 1e30 : value;
+                return Math.Abs(value - double.MinValue) < 0.0000000001 ? InvalidValues.CInvalid : value;
             }
         }
 
@@ -1410,16 +1410,16 @@ namespace Steentoets.Data
             {
                 if (RevetmentSegment == null)
                 {
-                    return 1e30;
+                    return InvalidValues.CInvalid;
                 }
 
                 if (RevetmentSegment.GetSafetyFactors() == null)
                 {
-                    return 1e30;
+                    return InvalidValues.CInvalid;
                 }
 
                 var value = RevetmentSegment.GetSafetyFactors().Apply(RevetmentSegment.Geometry.TangentSlopeAngle, SafetyFactorParameterTypes.CoverLayerSlope, RevetmentSegment.GetAnalysisType());
-                return Math.Abs(value - double.MinValue) < 0.0000000001 ? 1e30 : value;
+                return Math.Abs(value - double.MinValue) < 0.0000000001 ? InvalidValues.CInvalid : value;
 
             }
         }
@@ -1702,42 +1702,42 @@ namespace Steentoets.Data
 
         private void Initialization()
         {
-            DOver = 1e30;
-            DOverWaves = 1e30;
-            DOverBlackBox = 1e30;
-            DOverStabiliteitIngegotenSteenZetting = 1e30;
-            DOverMinimaleToplaagDikte = 1e30;
+            DOver = InvalidValues.CInvalid;
+            DOverWaves = InvalidValues.CInvalid;
+            DOverBlackBox = InvalidValues.CInvalid;
+            DOverStabiliteitIngegotenSteenZetting = InvalidValues.CInvalid;
+            DOverMinimaleToplaagDikte = InvalidValues.CInvalid;
 
-            f_g_t_eenvoudig = 99;
+            f_g_t_eenvoudig = InvalidValues.FgtInvalid;
             f_t_o_eenvoudig = 99;
             ScoreCoverLayer = ScoreType.NotSet;
 
-            f_gtlos = 1e30;
-            f_gtm = 1e30;
-            t_belast = 1e30;
-            z_belast = 1e30;
+            f_gtlos = InvalidValues.CInvalid;
+            f_gtm = InvalidValues.CInvalid;
+            t_belast = InvalidValues.CInvalid;
+            z_belast = InvalidValues.CInvalid;
             ZijdeType = SlopeType.Unkown;
 
-            x_s_hoog = 1e30;
-            phi_min = 1e30;
-            tan_theta_f = 1e30;
-            f_b = 1e30;
-            f_sfront = 1e30;
-            f_sklap = 1e30;
+            x_s_hoog = InvalidValues.CInvalid;
+            phi_min = InvalidValues.CInvalid;
+            tan_theta_f = InvalidValues.CInvalid;
+            f_b = InvalidValues.CInvalid;
+            f_sfront = InvalidValues.CInvalid;
+            f_sklap = InvalidValues.CInvalid;
 
-            f_gtm = 1e30;
-            f_gtlos = 1e30;
-            f_havendam = 1e30;
+            f_gtm = InvalidValues.CInvalid;
+            f_gtlos = InvalidValues.CInvalid;
+            f_havendam = InvalidValues.CInvalid;
 
-            Bberm_tot = 1e30;
-            C_bovenbeloop = 1e30;
-            CBerm = 1e30;
+            Bberm_tot = InvalidValues.CInvalid;
+            C_bovenbeloop = InvalidValues.CInvalid;
+            CBerm = InvalidValues.CInvalid;
 
-            C_onv = 1e30;
+            C_onv = InvalidValues.CInvalid;
             BerekenKlemmingRestSterkte = false;
 
-            i_neer = 1e30;
-            i_op = 1e30;
+            i_neer = InvalidValues.CInvalid;
+            i_op = InvalidValues.CInvalid;
             DepthGrouting = DepthGroutingCoverLayer;
         }
 
