@@ -454,17 +454,17 @@ namespace Steentoets.Data
                 return 1.0;
             }
             
-            var topLayerName = GetTopLayerMaterial();
-            if (topLayerName.PrimaryID == 27 || topLayerName.PrimaryID == 37)
+            var topLayerMaterial = GetTopLayerMaterial();
+            if (topLayerMaterial.PrimaryID == 27 || topLayerMaterial.PrimaryID == 37)
             {
-                if (topLayerName.SecondaryID == 0 && topLayerName.TertiaryID == 0 )
+                if (topLayerMaterial.SecondaryID == 0 && topLayerMaterial.TertiaryID == 0 )
                 {
                     // Kies type Zetsteen.
                     LogAppender.LogWarning(this, ResourceManager.GetResourceString(LanguageConstants.WarningKiesTypeZetsteenID));
                 }
             }
 
-            return topLayerName.GetStabilityFactor();
+            return topLayerMaterial.GetStabilityFactor();
         }
 
         public bool IsSegmentDefinedCorrectly()
@@ -501,7 +501,7 @@ namespace Steentoets.Data
             validationResult.AddRange(SetAndValidateParameters());
             validationResult.AddRange(geometry.Validation());
             validationResult.AddRange(revetmentProfile.Validation(GetCoverLayer().CoverLayerData.CoverLayerMaterial.Code()));
-            ValidateGroutedSpleedBreedte(validationResult);
+            ValidateGroutedSpleetBreedte(validationResult);
 
             if (GetAnalysisType() == AnalysisType.SafetyAssessment)
             {
@@ -524,30 +524,30 @@ namespace Steentoets.Data
 
         private void ValidateFilterLayers(List<ValidationResult> validationResult)
         {
-            var TopLayerCode = GetTopLayerCode();
+            var topLayerCode = GetTopLayerCode();
 
             var segment = this;
             var upperFilterLayer = segment.GetUpperFilterLayer();
             if (upperFilterLayer != null)
             {
-                validationResult.AddRange(upperFilterLayer.Validation(TopLayerCode));
-                validationResult.AddRange(upperFilterLayer.SoilData.Validation(TopLayerCode));
+                validationResult.AddRange(upperFilterLayer.Validation(topLayerCode));
+                validationResult.AddRange(upperFilterLayer.SoilData.Validation(topLayerCode));
             }
             
             var secondFilterLayer = segment.GetSecondFilterLayer();
             if (secondFilterLayer != null)
             {
-                validationResult.AddRange(secondFilterLayer.Validation(TopLayerCode));
-                validationResult.AddRange(secondFilterLayer.SoilData.Validation(TopLayerCode));
+                validationResult.AddRange(secondFilterLayer.Validation(topLayerCode));
+                validationResult.AddRange(secondFilterLayer.SoilData.Validation(topLayerCode));
             }
         }
 
-        private void ValidateGroutedSpleedBreedte(List<ValidationResult> validationResult)
+        private void ValidateGroutedSpleetBreedte(List<ValidationResult> validationResult)
         {
-            var groutedType = IsGrouted();
+            var isGrouted = IsGrouted();
             double spleetbreedte = GetCoverLayer().CoverLayerData.WidthJointsPerpendicularWaterLine;
 
-            if ((groutedType == true) && (spleetbreedte <= 1.0e-10))
+            if ((isGrouted == true) && (spleetbreedte <= 1.0e-10))
             {
                 // spleetbreedte is not specified
                 var defaultJointGrouted = CoverLayerFeatures.GetDefaultJointGrouted(new RevetmentSegmentResult(this), this);
@@ -1279,10 +1279,10 @@ namespace Steentoets.Data
                 return validationResult;
             }
 
-            var topLayerTypeUnknown = GetTopLayerCode();
+            var topLayerCode = GetTopLayerCode();
             if (false == GetTopLayerMaterial().IsCoverLayerSuitableForSafetyAssessment())
             {
-                if (System.Math.Abs(topLayerTypeUnknown - 25) < 1e-10)
+                if (System.Math.Abs(topLayerCode - 25) < 1e-10)
                 {
                     validationResult.Add(new ValidationResult()
                     {
@@ -1311,24 +1311,24 @@ namespace Steentoets.Data
 
         public bool IsTopLayerUnkown(AnalysisType analysisType)
         {
-            var topLayerTypeUnknown = GetTopLayerCode();
-            if (System.Math.Abs(topLayerTypeUnknown - 0) < 1e-10)
+            var topLayerCode = GetTopLayerCode();
+            if (System.Math.Abs(topLayerCode - 0) < 1e-10)
             {
                 return true;
             }
-            if (System.Math.Abs(topLayerTypeUnknown - 1) < 1e-10)
+            if (System.Math.Abs(topLayerCode - 1) < 1e-10)
             {
                 return true;
             }
-            if (analysisType == AnalysisType.Design && System.Math.Abs(topLayerTypeUnknown - 27.13) < 1e-10)
+            if (analysisType == AnalysisType.Design && System.Math.Abs(topLayerCode - 27.13) < 1e-10)
             {
                 return true;
             }
-            if (analysisType == AnalysisType.Design && System.Math.Abs(topLayerTypeUnknown - 27.73) < 1e-10)
+            if (analysisType == AnalysisType.Design && System.Math.Abs(topLayerCode - 27.73) < 1e-10)
             {
                 return true;
             }
-            if (analysisType == AnalysisType.Design && System.Math.Abs(topLayerTypeUnknown - 35) < 1e-10)
+            if (analysisType == AnalysisType.Design && System.Math.Abs(topLayerCode - 35) < 1e-10)
             {
                 return true;
             }
