@@ -526,15 +526,14 @@ namespace Steentoets.Data
         {
             var topLayerCode = GetTopLayerCode();
 
-            var segment = this;
-            var upperFilterLayer = segment.GetUpperFilterLayer();
+            var upperFilterLayer = GetUpperFilterLayer();
             if (upperFilterLayer != null)
             {
                 validationResult.AddRange(upperFilterLayer.Validation(topLayerCode));
                 validationResult.AddRange(upperFilterLayer.SoilData.Validation(topLayerCode));
             }
             
-            var secondFilterLayer = segment.GetSecondFilterLayer();
+            var secondFilterLayer = GetSecondFilterLayer();
             if (secondFilterLayer != null)
             {
                 validationResult.AddRange(secondFilterLayer.Validation(topLayerCode));
