@@ -57,7 +57,7 @@ namespace Steentoets.Data
         {
             if (importerCSV == null)
             {
-                return 1e30;
+                return InvalidValues.CInvalid;
             }
 
             return importerCSV.StormDuration;
@@ -130,7 +130,7 @@ namespace Steentoets.Data
         {
             if (importerCSV == null)
             {
-                return 1e30;
+                return InvalidValues.CInvalid;
             }
 
             return importerCSV.DeltaPBA;
@@ -144,7 +144,7 @@ namespace Steentoets.Data
         {
             if (importerCSV == null)
             {
-                return 1e30;
+                return InvalidValues.CInvalid;
             }
 
             return importerCSV.EPBA;
@@ -158,7 +158,7 @@ namespace Steentoets.Data
         {
             if (importerCSV == null)
             {
-                return 1e30;
+                return InvalidValues.CInvalid;
             }
 
             return importerCSV.CPBASand;
@@ -172,7 +172,7 @@ namespace Steentoets.Data
         {
             if (importerCSV == null)
             {
-                return 1e30;
+                return InvalidValues.CInvalid;
             }
 
             return importerCSV.CPBAClay;
@@ -186,7 +186,7 @@ namespace Steentoets.Data
         {
             if (importerCSV == null)
             {
-                return 1e30;
+                return InvalidValues.CInvalid;
             }
 
             return importerCSV.CPBAFilter;
@@ -200,7 +200,7 @@ namespace Steentoets.Data
         {
             if (importerCSV == null)
             {
-                return 1e30;
+                return InvalidValues.CInvalid;
             }
 
             return importerCSV.QPBA;
@@ -214,7 +214,7 @@ namespace Steentoets.Data
         {
             if (importerCSV == null)
             {
-                return 1e30;
+                return InvalidValues.CInvalid;
             }
 
             return importerCSV.NuPoissonPBA;
@@ -228,7 +228,7 @@ namespace Steentoets.Data
         {
             if (importerCSV == null)
             {
-                return 1e30;
+                return InvalidValues.CInvalid;
             }
 
             return importerCSV.FactorGradingPBA;
@@ -251,7 +251,7 @@ namespace Steentoets.Data
         {
             if (importerCSV == null)
             {
-                return 1e30;
+                return InvalidValues.CInvalid;
             }
 
             return importerCSV.RhoWater;
@@ -265,7 +265,7 @@ namespace Steentoets.Data
         {
             if (importerCSV == null)
             {
-                return 1e30;
+                return InvalidValues.CInvalid;
             }
 
             return importerCSV.AverageHighWaterLevel;
@@ -279,7 +279,7 @@ namespace Steentoets.Data
         {
             if (importerCSV == null)
             {
-                return 1e30;
+                return InvalidValues.CInvalid;
             }
 
             return importerCSV.AverageLowWaterLevel;
@@ -583,7 +583,7 @@ namespace Steentoets.Data
         /// <param name="value">Parsed integer value.</param>
         private int? GetProperIntValue(int value)
         {
-            if (value == -9999)
+            if (value == InvalidValues.CInvalidInt)
             {
                 return null;
             }

@@ -233,7 +233,7 @@ namespace Steentoets.Data
             {
                 return this.data[0].Dwp_ti ;
             }
-            return -9999;
+            return InvalidValues.CInvalidInt;
         }
 
         /// <summary>
@@ -357,33 +357,33 @@ namespace Steentoets.Data
             {
                 return this.data[this.currentRowIndex].Dwp_ti;
             }
-            return -9999;
+            return InvalidValues.CInvalidInt;
         }
       
         private double GetBetaDijkNormaal()
         {
             for (int i = this.CurrentRowIndex; i >= 0 && i < this.data.Count; i++)
             {
-                if (!this.data[i].Beta_dijk_ti.Equals(1e30))
+                if (!this.data[i].Beta_dijk_ti.Equals(InvalidValues.CInvalid))
                 {
                     return this.data[i].Beta_dijk_ti;
                 }
             }
 
-            return 1e30;
+            return InvalidValues.CInvalid;
         }
 
         private double GetZbodem()
         {
             for (int i = this.CurrentRowIndex; i >= 0 && i < this.data.Count; i++)
             {
-                if (!this.data[i].Z_bodem_ti.Equals(1e30))
+                if (!this.data[i].Z_bodem_ti.Equals(InvalidValues.CInvalid))
                 {
                     return this.data[i].Z_bodem_ti;
                 }
             }
 
-            return 1e30;
+            return InvalidValues.CInvalid;
         }
 
         private AreaNameType GetAreaName()
@@ -400,26 +400,26 @@ namespace Steentoets.Data
         {
             for (int i = this.CurrentRowIndex; i >= 0 && i < this.data.Count; i++)
             {
-                if (!this.data[i].stormduur_i.Equals(1e30))
+                if (!this.data[i].stormduur_i.Equals(InvalidValues.CInvalid))
                 {
                     return this.data[i].stormduur_i;
                 }
             }
 
-            return 1e30;
+            return InvalidValues.CInvalid;
         }
 
         private double GetRhoWater()
         {
             for (int i = this.CurrentRowIndex; i >= 0 && i < this.data.Count; i++)
             {
-                if (!this.data[i].rho_water_i.Equals(1e30))
+                if (!this.data[i].rho_water_i.Equals(InvalidValues.CInvalid))
                 {
                     return this.data[i].rho_water_i;
                 }
             }
 
-            return 1e30;
+            return InvalidValues.CInvalid;
         }
         
         private bool GetIncludeFlow()
@@ -464,42 +464,42 @@ namespace Steentoets.Data
 
         private double GetDeltaPBA()
         {
-            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].DeltaPBA : 1e30;
+            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].DeltaPBA : InvalidValues.CInvalid;
         }
 
         private double GetEPBA()
         {
-            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].EPBA : 1e30;
+            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].EPBA : InvalidValues.CInvalid;
         }
 
         private double GetCPBASand()
         {
-            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].CPBASand : 1e30;
+            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].CPBASand : InvalidValues.CInvalid;
         }
 
         private double GetCPBAClay()
         {
-            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].CPBAClay : 1e30;
+            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].CPBAClay : InvalidValues.CInvalid;
         }
 
         private double GetCPBAFilter()
         {
-            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].CPBAFilter : 1e30;
+            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].CPBAFilter : InvalidValues.CInvalid;
         }
 
         private double GetQPBA()
         {
-            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].QPBA : 1e30;
+            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].QPBA : InvalidValues.CInvalid;
         }
 
         private double GetNuPoissonPBA()
         {
-            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].NuPoissonPBA : 1e30;
+            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].NuPoissonPBA : InvalidValues.CInvalid;
         }
 
         private double GetFactorGradingPBA()
         {
-            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].FactorGradingPBA : 1e30;
+            return this.CurrentRowIndex >= 0 ? this.data[this.CurrentRowIndex].FactorGradingPBA : InvalidValues.CInvalid;
         }
 
         private bool GetIsPBAPresent()
@@ -520,24 +520,24 @@ namespace Steentoets.Data
         {
             for (int i = this.CurrentRowIndex; i >= 0 && i < this.data.Count; i++)
             {
-                if (!this.data[i].GHW_i.Equals(1e30))
+                if (!this.data[i].GHW_i.Equals(InvalidValues.CInvalid))
                 {
                     return this.data[i].GHW_i;
                 }
             }
-            return 1e30;
+            return InvalidValues.CInvalid;
         }
 
         private double GetAverageLowWaterLevel()
         {
             for (int i = this.CurrentRowIndex; i >= 0 && i < this.data.Count; i++)
             {
-                if (!this.data[i].GLW_i.Equals(1e30))
+                if (!this.data[i].GLW_i.Equals(InvalidValues.CInvalid))
                 {
                     return this.data[i].GLW_i;
                 }
             }
-            return 1e30;
+            return InvalidValues.CInvalid;
         }
 
         private bool GetHoogToetsPeil()
@@ -566,7 +566,7 @@ namespace Steentoets.Data
             {
                 return this.data[this.currentRowIndex].X1_ti;
             }
-            return 1e30;
+            return InvalidValues.CInvalid;
         }
 
         private double GetOffsetEnd()
@@ -575,20 +575,20 @@ namespace Steentoets.Data
             {
                 return this.data[this.currentRowIndex].X2_ti;
             }
-            return 1e30;
+            return InvalidValues.CInvalid;
         }
 
         private double GetTanaBodem()
         {
             for (int i = this.CurrentRowIndex; i >= 0 && i < this.data.Count; i++)
             {
-                if (!this.data[i].Tana_bodem_ti.Equals(1e30))
+                if (!this.data[i].Tana_bodem_ti.Equals(InvalidValues.CInvalid))
                 {
                     return this.data[i].Tana_bodem_ti;
                 }
             }
 
-            return 1e30;
+            return InvalidValues.CInvalid;
         }
 
         private YesNoQuestionMark GetBreedteKering()
@@ -725,14 +725,14 @@ namespace Steentoets.Data
 
         private double ConvertToDouble(string value)
         {
-            if (string.IsNullOrEmpty(value)) return 1e30; // when empty, assume the default value
+            if (string.IsNullOrEmpty(value)) return InvalidValues.CInvalid; // when empty, assume the default value
 
             return Convert.ToDouble(value, FileCulture);
         }
 
         private int ConvertToInt(string value)
         {
-            if (string.IsNullOrEmpty(value)) return -9999; // when empty, assume the default value
+            if (string.IsNullOrEmpty(value)) return InvalidValues.CInvalidInt; // when empty, assume the default value
 
             return Convert.ToInt32(value, FileCulture);
         }
