@@ -1140,17 +1140,17 @@ namespace Steentoets.Data
             {
                 double h = ConvertToDouble(csv[count.GetIncremented()]);
 
-                var l = newRecord.HydraulicData["columns"];
-                l.Levels[i].h = h;
-                l.Levels[i].Hsmin = hsmin;
+                var columns = newRecord.HydraulicData["columns"];
+                columns.Levels[i].h = h;
+                columns.Levels[i].Hsmin = hsmin;
 
                 var blocks = newRecord.HydraulicData["blocks"];
                 blocks.Levels[i].h = h;
                 blocks.Levels[i].Hsmin = hsmin;
 
-                var b = newRecord.HydraulicData["breuksteen"];
-                b.Levels[i].h = h;
-                b.Levels[i].Hsmin = hsmin;
+                var breuksteen = newRecord.HydraulicData["breuksteen"];
+                breuksteen.Levels[i].h = h;
+                breuksteen.Levels[i].Hsmin = hsmin;
             }
             // Make 1 ImportDikeBuildTypeData object to avoid repeating the arguments in all methods.
             ImportDikeBuildTypeData importDikeData = new ImportDikeBuildTypeData()
@@ -1552,17 +1552,17 @@ namespace Steentoets.Data
             {
                 double h = ConvertToDouble(csv[count.GetIncremented()]);
 
-                var l = newRecord.HydraulicData["columns"];
-                l.Levels[i].h = h;
-                l.Levels[i].Hsmin = hsmin;
+                var columns = newRecord.HydraulicData["columns"];
+                columns.Levels[i].h = h;
+                columns.Levels[i].Hsmin = hsmin;
 
                 var blocks = newRecord.HydraulicData["blocks"];
                 blocks.Levels[i].h = h;
                 blocks.Levels[i].Hsmin = hsmin;
 
-                var b = newRecord.HydraulicData["breuksteen"];
-                b.Levels[i].h = h;
-                b.Levels[i].Hsmin = hsmin;
+                var breuksteen = newRecord.HydraulicData["breuksteen"];
+                breuksteen.Levels[i].h = h;
+                breuksteen.Levels[i].Hsmin = hsmin;
             }
             
             // Make 1 ImportDikeBuildTypeData object to avoid repeating the arguments in all methods.
