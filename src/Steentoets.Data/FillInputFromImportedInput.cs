@@ -462,23 +462,23 @@ namespace Steentoets.Data
             for (int i = 0; i < amountDifferentHydraulicScenarios; i++)
             {
                 string key = keysHydraulicScenarios.ElementAt(i);
-                ImportOutputFromCsv.WaterLevels waterLevel = data.HydraulicData[key];
+                ImportOutputFromCsv.WaterLevels waterLevels = data.HydraulicData[key];
 
                 HydraulicScenario2011 hydraulicScenario = new HydraulicScenario2011();
 
                 hydraulics.AddHydraulicScenario(key, hydraulicScenario);
 
-                int amountHydraulicSets = waterLevel.Levels.Count;
+                int amountHydraulicSets = waterLevels.Levels.Count;
                 for (int j = 0; j < amountHydraulicSets; j++)
                 {
                     HydraulicSet hydraulicSet = new HydraulicSet
                         {
                             InfluenceWaveDirection = data.golfcondities_i,
-                            MinimumSignificantWaveHeight = waterLevel.Levels[j].Hsmin,
-                            PeakPeriod = waterLevel.Levels[j].Tp,
-                            SignificantWaveHeight = waterLevel.Levels[j].Hs,
-                            WaterLevel = waterLevel.Levels[j].h,
-                            WaveDirection = waterLevel.Levels[j].beta
+                            MinimumSignificantWaveHeight = waterLevels.Levels[j].Hsmin,
+                            PeakPeriod = waterLevels.Levels[j].Tp,
+                            SignificantWaveHeight = waterLevels.Levels[j].Hs,
+                            WaterLevel = waterLevels.Levels[j].h,
+                            WaveDirection = waterLevels.Levels[j].beta
                         };
 
                     hydraulicScenario.AddHydraulicSet(hydraulicSet);
@@ -992,25 +992,25 @@ namespace Steentoets.Data
             // Geotextiel laag 2
             if (data.IsGeoTextile2Present)
             {
-                RevetmentGeoTextileLayer firstRevetmentGeoTextileLayer = new RevetmentGeoTextileLayer();
-                firstRevetmentGeoTextileLayer.LayerType = LayerTypes.SecondGeotextielLayer;
-                firstRevetmentGeoTextileLayer.SubSoilType = SubSoilType.Geotextiel;
+                RevetmentGeoTextileLayer secondRevetmentGeoTextileLayer = new RevetmentGeoTextileLayer();
+                secondRevetmentGeoTextileLayer.LayerType = LayerTypes.SecondGeotextielLayer;
+                secondRevetmentGeoTextileLayer.SubSoilType = SubSoilType.Geotextiel;
 
-                RevetmentGeoTextileData firstRevetmentGeoTextileData = new RevetmentGeoTextileData();
-                firstRevetmentGeoTextileData.SetO90(
+                RevetmentGeoTextileData secondRevetmentGeoTextileData = new RevetmentGeoTextileData();
+                secondRevetmentGeoTextileData.SetO90(
                     GetProperDoubleValue(data.O90_geo2_ti) / 1000);  // milimeter.
 
-                firstRevetmentGeoTextileData.SetThickness(
+                secondRevetmentGeoTextileData.SetThickness(
                     GetProperDoubleValue(data.Tg_geo2_ti) / 1000);  // milimeter.
 
-                firstRevetmentGeoTextileData.SetDischarge(
+                secondRevetmentGeoTextileData.SetDischarge(
                     GetProperDoubleValue(data.Q_geo2_ti) / 1000);  // milimeter.
 
-                firstRevetmentGeoTextileData.SetPressureHeadDifference(
+                secondRevetmentGeoTextileData.SetPressureHeadDifference(
                     GetProperDoubleValue(data.H_geo2_ti) / 1000);
 
-                firstRevetmentGeoTextileLayer.GeoTextileData = firstRevetmentGeoTextileData;
-                revetmentProfile.AddLayer(firstRevetmentGeoTextileLayer);
+                secondRevetmentGeoTextileLayer.GeoTextileData = secondRevetmentGeoTextileData;
+                revetmentProfile.AddLayer(secondRevetmentGeoTextileLayer);
 
                 if (j < data.Onderlaagtype_ti.Count - 1)
                 {
@@ -1021,18 +1021,18 @@ namespace Steentoets.Data
             // Vlijlaag
             if (data.IsGeoTextileVlijlaagPresent)
             {
-                RevetmentGeoTextileLayer firstRevetmentGeoTextileLayer = new RevetmentGeoTextileLayer();
-                firstRevetmentGeoTextileLayer.LayerType = LayerTypes.BrickLayer;
-                firstRevetmentGeoTextileLayer.SubSoilType = SubSoilType.BrickLayer;
+                RevetmentGeoTextileLayer brickLayer = new RevetmentGeoTextileLayer();
+                brickLayer.LayerType = LayerTypes.BrickLayer;
+                brickLayer.SubSoilType = SubSoilType.BrickLayer;
 
-                RevetmentGeoTextileData firstRevetmentGeoTextileData = new RevetmentGeoTextileData();
-                firstRevetmentGeoTextileData.SetO90(null);
-                firstRevetmentGeoTextileData.SetThickness(null);
-                firstRevetmentGeoTextileData.SetDischarge(null);
-                firstRevetmentGeoTextileData.SetPressureHeadDifference(null);
-                firstRevetmentGeoTextileLayer.GeoTextileData = firstRevetmentGeoTextileData;
+                RevetmentGeoTextileData brickLayerData = new RevetmentGeoTextileData();
+                brickLayerData.SetO90(null);
+                brickLayerData.SetThickness(null);
+                brickLayerData.SetDischarge(null);
+                brickLayerData.SetPressureHeadDifference(null);
+                brickLayer.GeoTextileData = brickLayerData;
 
-                revetmentProfile.AddLayer(firstRevetmentGeoTextileLayer);
+                revetmentProfile.AddLayer(brickLayer);
 
                 if (j < data.Onderlaagtype_ti.Count - 1)
                 {
