@@ -94,7 +94,7 @@ namespace Steentoets.Data
                 var subject = result.Tag ?? result.Subject;
                 if (subject == null)
                 {
-                    throw new ArgumentException("The list of validation results contains elements without a subject. This is not allowed."); ;
+                    throw new ArgumentException("The list of validation results contains elements without a subject. This is not allowed.");
                 }
 
                 if (!validationResults.ContainsKey(subject))
@@ -249,7 +249,7 @@ namespace Steentoets.Data
 
                 if (logSubject == subject && logMessageType == msg.MessageType)
                 {
-                    aggregatedMessages.Add(logMessages.ElementAt(i));
+                    aggregatedMessages.Add(msg);
                 }
             }
             return aggregatedMessages;
@@ -357,13 +357,11 @@ namespace Steentoets.Data
             foreach (RevetmentSegmentResult result in CrossSectionResults[crossSection])
             {
                 RevetmentSegment segment = result.RevetmentSegment;
-                {
-                    var newResult = validationResults.ContainsKey(segment) && validationResults[segment].Any(msg => msg.MessageType == ValidationResultType.Error) ? new RevetmentSegmentResult(segment) : result;
+                var newResult = validationResults.ContainsKey(segment) && validationResults[segment].Any(msg => msg.MessageType == ValidationResultType.Error) ? new RevetmentSegmentResult(segment) : result;
 
-                    FilterLoggingMessage(newResult);
+                FilterLoggingMessage(newResult);
 
-                    results.Add(newResult);
-                }
+                results.Add(newResult);
             }
 
             return results;
@@ -571,7 +569,7 @@ namespace Steentoets.Data
 
             var items = validationResults[segment].Where(msg => msg.MessageType == type).ToList();
             var errorType = default(LogMessageType);
-            foreach (var item in items.Select(items => items))
+            foreach (var item in items)
             {
                 switch (type)
                 {

@@ -274,8 +274,6 @@ namespace Steentoets.Data
                         }
                     }
                 }
-
-                return results;
             }
 
             return results;
