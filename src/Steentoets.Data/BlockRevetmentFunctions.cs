@@ -16,8 +16,7 @@ namespace Steentoets.Data
         /// <returns>The A parameter.</returns>
         public static double CalculateAf(double d15, double nf)
         {
-            double value = 160*(1.2e-06*Math.Pow((1 - nf),2))/(9.8*Math.Pow(nf, 3)*Math.Pow(d15, 2));
-            return value;
+            return 160*(1.2e-06*Math.Pow((1 - nf),2))/(9.8*Math.Pow(nf, 3)*Math.Pow(d15, 2));
         }
 
         /// <summary>
@@ -28,8 +27,7 @@ namespace Steentoets.Data
         /// <returns>The B parameter.</returns>
         public static double CalculateBf(double d15, double nf)
         {
-            double value = 2.2/(9.8*Math.Pow(nf, 2)*d15);
-            return value;
+            return 2.2/(9.8*Math.Pow(nf, 2)*d15);
         }
 
         /// <summary>
@@ -72,8 +70,7 @@ namespace Steentoets.Data
         /// <returns>The AfTop parameter.</returns>
         public static double CalculateAfTop(double d15, double nf)
         {
-            double value = 160 * (1.2e-06 * Math.Pow((1 - nf - 0.1), 2)) / (9.8 * Math.Pow(nf + 0.1, 3) * Math.Pow(d15, 2));
-            return value;
+            return 160 * (1.2e-06 * Math.Pow((1 - nf - 0.1), 2)) / (9.8 * Math.Pow(nf + 0.1, 3) * Math.Pow(d15, 2));
         }
 
         /// <summary>
@@ -84,8 +81,7 @@ namespace Steentoets.Data
         /// <returns>The BfTop parameter.</returns>
         public static double CalculateBfTop(double d15, double nf)
         {
-            double value = 0.14 / (9.8 * Math.Pow(nf + 0.1, 5) * d15);
-            return value;
+            return 0.14 / (9.8 * Math.Pow(nf + 0.1, 5) * d15);
         }
 
         /// <summary>
@@ -97,10 +93,8 @@ namespace Steentoets.Data
         /// <returns>The Bi parameter.</returns>
         public static double CalculateBi(double d15, double nf, bool isIngewassen)
         {
-            double value = 0;
-            if (!isIngewassen) return value;
-            value = 0.1 / (9.8 * Math.Pow(nf, 5) * d15);
-            return value;
+            if (!isIngewassen) return 0;
+            return 0.1 / (9.8 * Math.Pow(nf, 5) * d15);
         }
 
         /// <summary>
@@ -112,10 +106,8 @@ namespace Steentoets.Data
         /// <returns>The Ai parameter.</returns>
         public static double CalculateAi(double d15, double nf, bool isIngewassen)
         {
-            double value = 0;
-            if (!isIngewassen) return value;
-            value = CalculateAf(d15, nf);
-            return value;
+            if (!isIngewassen) return 0;
+            return CalculateAf(d15, nf);
         }
 
         /// <summary>
@@ -127,8 +119,7 @@ namespace Steentoets.Data
         public static double CalculateKf(double af, double bf)
         {
             var discriminant = Math.Pow(af, 2) + (1.2 * bf);
-            var value = discriminant > 0 ? ((-af) + Math.Pow(discriminant, 0.5))/(0.6*bf) : 0.0;
-            return value;
+            return discriminant > 0 ? ((-af) + Math.Pow(discriminant, 0.5))/(0.6*bf) : 0.0;
         }
 
         /// <summary>

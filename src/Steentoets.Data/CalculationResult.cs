@@ -502,15 +502,12 @@ namespace Steentoets.Data
         /// <returns>An <see cref="ValidationResult"/></returns>        
         private ValidationResult GetValidationResult(SubArea subject, int messageIndex)
         {
-            ValidationResult result = null;
             if (!validationResults.ContainsKey(subject))
             {
-                return result;
+                return null;
             }
 
-            result = validationResults[subject].ElementAt(messageIndex);
-
-            return result;
+            return validationResults[subject].ElementAt(messageIndex);
         }
 
         /// <summary>
@@ -525,15 +522,12 @@ namespace Steentoets.Data
         /// <returns>An <see cref="ValidationResult"/></returns>        
         private ValidationResult GetValidationResult(RevetmentCrossSectionInfo subject, int messageIndex)
         {
-            ValidationResult result = null;
             if (!validationResults.ContainsKey(subject))
             {
-                return result;
+                return null;
             }
 
-            result = validationResults[subject].ElementAt(messageIndex);
-
-            return result;
+            return validationResults[subject].ElementAt(messageIndex);
         }
 
         /// <summary>
@@ -548,15 +542,12 @@ namespace Steentoets.Data
         /// <returns>An <see cref="ValidationResult"/></returns>        
         private ValidationResult GetValidationResult(RevetmentSegment subject, int messageIndex)
         {
-            ValidationResult result = null;
             if (!validationResults.ContainsKey(subject))
             {
-                return result;
+                return null;
             }
 
-            result = validationResults[subject].ElementAt(messageIndex);
-
-            return result;
+            return validationResults[subject].ElementAt(messageIndex);
         }
 
         private IEnumerable<LogMessage> GetValidationMessagesOfType(RevetmentSegment segment, ValidationResultType type)

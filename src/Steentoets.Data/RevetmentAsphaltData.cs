@@ -65,9 +65,7 @@ namespace Steentoets.Data
 
         private IEnumerable<ValidationResult> SetAndValidateDependendParameters()
         {
-            var list = new List<ValidationResult>();
-
-            return list;
+            return new List<ValidationResult>();
         }
 
         public IEnumerable<ValidationResult> Validation()
