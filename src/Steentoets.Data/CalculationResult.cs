@@ -379,9 +379,9 @@ namespace Steentoets.Data
             }
             else if (ContainsRevetmentSegmentResultFor(subject, segment))
             {
-                foreach (RevetmentSegmentResult segres in CrossSectionResults[subject].Where(item => segment == item.RevetmentSegment))
+                foreach (RevetmentSegmentResult segmentResult in CrossSectionResults[subject].Where(item => segment == item.RevetmentSegment))
                 {
-                    result = segres;
+                    result = segmentResult;
                     FilterLoggingMessage(result);
                     break;
                 }
@@ -559,25 +559,25 @@ namespace Steentoets.Data
             }
 
             var items = validationResults[segment].Where(msg => msg.MessageType == type).ToList();
-            var errorType = default(LogMessageType);
+            var logMessageType = default(LogMessageType);
             foreach (var item in items)
             {
                 switch (type)
                 {
                     case ValidationResultType.Error:
-                        errorType = LogMessageType.Error;
+                        logMessageType = LogMessageType.Error;
                         break;
                     case ValidationResultType.Warning:
-                        errorType = LogMessageType.Warning;
+                        logMessageType = LogMessageType.Warning;
                         break;
                     case ValidationResultType.Info:
-                        errorType = LogMessageType.Info;
+                        logMessageType = LogMessageType.Info;
                         break;
                 }
 
                 if (!msgs.Any(logitem => logitem.Description.Contains(item.Text)))
                 {
-                    msgs.Add(new LogMessage(errorType, segment, item.Text));
+                    msgs.Add(new LogMessage(logMessageType, segment, item.Text));
                 }
             }
 

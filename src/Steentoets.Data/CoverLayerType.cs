@@ -93,16 +93,16 @@ namespace Steentoets.Data
             string[] values = value.Split('.');
             Int32 primary = value.Trim().Length == 0 ? 0 : Convert.ToInt32(values[0], CultureInfo.InvariantCulture);
             Int32 secondary = 0;
-            Int32 tertiairy = 0;
+            Int32 tertiary = 0;
 
             if (values.Count() > 1)
             {
                 if (values[1].Length > 1)
                 {
-                    string b = values[1][1].ToString(CultureInfo.InvariantCulture);
-                    string a = values[1][0].ToString(CultureInfo.InvariantCulture);
-                    tertiairy = Convert.ToInt32(b, CultureInfo.InvariantCulture);
-                    secondary = Convert.ToInt32(a, CultureInfo.InvariantCulture);
+                    string tertiaryDigit = values[1][1].ToString(CultureInfo.InvariantCulture);
+                    string secondaryDigit = values[1][0].ToString(CultureInfo.InvariantCulture);
+                    tertiary = Convert.ToInt32(tertiaryDigit, CultureInfo.InvariantCulture);
+                    secondary = Convert.ToInt32(secondaryDigit, CultureInfo.InvariantCulture);
                 }
 
                 if (values[1].Length == 1)
@@ -111,7 +111,7 @@ namespace Steentoets.Data
                 }
             }
 
-            return GetCoverLayerTypeByCode(primary, secondary, tertiairy);
+            return GetCoverLayerTypeByCode(primary, secondary, tertiary);
         }
 
         public static CoverLayerType GetCoverLayerTypeByCode(int primaryID, int secondaryID, int tertiaryID)

@@ -604,7 +604,7 @@ namespace Steentoets.Data
             if (!list.Any()) return false;
 
             var firstlayer = list.ElementAt(0);
-            var otherLayers= new AnyOfSpecification<SubSoilType>(new[]
+            var filterLayerTypes= new AnyOfSpecification<SubSoilType>(new[]
             {
                 SubSoilType.MineStone, SubSoilType.Gravel, SubSoilType.BrickRubble, SubSoilType.Slag,
                 SubSoilType.BrokenGravel
@@ -617,7 +617,7 @@ namespace Steentoets.Data
 
             if (list.Count <= 1) return false;
             SubSoilType secondLayer = list.ElementAt(1);
-            return (firstlayer == SubSoilType.Geotextiel) && otherLayers.IsSatisfiedBy(secondLayer);
+            return (firstlayer == SubSoilType.Geotextiel) && filterLayerTypes.IsSatisfiedBy(secondLayer);
         }
 
         public static bool IsGeoSecondGeoTextilePresent(IEnumerable<SubSoilType> underlayertypes)
@@ -625,7 +625,7 @@ namespace Steentoets.Data
             List<SubSoilType> list = underlayertypes.ToList();
             if (!list.Any()) return false;
             var firstlayer = list.ElementAt(0);
-            var otherLayers= new AnyOfSpecification<SubSoilType>(new[]
+            var filterLayerTypes= new AnyOfSpecification<SubSoilType>(new[]
             {
                 SubSoilType.MineStone, SubSoilType.Gravel, SubSoilType.BrickRubble, SubSoilType.Slag,
                 SubSoilType.BrokenGravel
@@ -637,10 +637,10 @@ namespace Steentoets.Data
 
             if (list.Count <= 1) return false;
             SubSoilType secondLayer = list.ElementAt(1);
-            if ((firstlayer == SubSoilType.Geotextiel) && (!otherLayers.IsSatisfiedBy(secondLayer))) return true;
+            if ((firstlayer == SubSoilType.Geotextiel) && (!filterLayerTypes.IsSatisfiedBy(secondLayer))) return true;
 
 
-            if (otherLayers.IsSatisfiedBy(firstlayer) && list.Contains(SubSoilType.Geotextiel)) return true;
+            if (filterLayerTypes.IsSatisfiedBy(firstlayer) && list.Contains(SubSoilType.Geotextiel)) return true;
  
             if (list.Skip(1).Where(item => item == SubSoilType.Geotextiel).Any())
                 return true;

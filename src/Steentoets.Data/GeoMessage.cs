@@ -67,9 +67,9 @@ namespace Steentoets.Data
 
         private static string ToString()
         {
-            string delimeter = " ";
+            string delimiter = " ";
             if (messages != null)
-                return messages.Aggregate((i, j) => i + delimeter + j);
+                return messages.Aggregate((i, j) => i + delimiter + j);
             else
                 return "";
         }

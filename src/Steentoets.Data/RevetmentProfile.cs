@@ -290,9 +290,9 @@ namespace Steentoets.Data
 
             GeoMessage.ClearGeoMessages();
 
-            foreach (var lay in RevetmentLayers)
+            foreach (var layer in RevetmentLayers)
             {
-                var results = lay.Validation(coverlayercode);
+                var results = layer.Validation(coverlayercode);
                 validationResults.AddRange(results);
             }
 
@@ -314,16 +314,16 @@ namespace Steentoets.Data
         /// <returns>Returns the sub soil type names.</returns>
         public string GetSubSoilTypeNames()
         {
-            var categoryName = string.Empty;
-            foreach (var lay in RevetmentLayers)
+            var subSoilTypeNames = string.Empty;
+            foreach (var layer in RevetmentLayers)
             {
-                if (lay.LayerType != LayerTypes.CoverLayer)
+                if (layer.LayerType != LayerTypes.CoverLayer)
                 {
-                    categoryName = categoryName + " " + DataTypesConverters.ConvertSubSoilTypeToString(lay.SubSoilType);
+                    subSoilTypeNames = subSoilTypeNames + " " + DataTypesConverters.ConvertSubSoilTypeToString(layer.SubSoilType);
                 }
             }
 
-            return categoryName;
+            return subSoilTypeNames;
         }
 
         /// <summary>
