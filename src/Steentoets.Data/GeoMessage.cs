@@ -26,7 +26,7 @@ namespace Steentoets.Data
 
         public static string GenerateWarning()
         {
-            string strMessages = ToString();
+            string strMessages = JoinMessages();
 
             if (strMessages.Equals("debiet_geo_1 verval_geo_1 debiet_geo_2 verval_geo_2", StringComparison.Ordinal)|| 
                 strMessages.Equals("verval_geo_1 debiet_geo_2 verval_geo_2", StringComparison.Ordinal)||
@@ -65,7 +65,7 @@ namespace Steentoets.Data
             return "";
         }
 
-        private static string ToString()
+        private static string JoinMessages()
         {
             string delimiter = " ";
             if (messages != null)

@@ -63,7 +63,7 @@ namespace Steentoets.Data
             }
         }
 
-        private IEnumerable<ValidationResult> SetAndValidateDependendParameters()
+        private IEnumerable<ValidationResult> SetAndValidateDependentParameters()
         {
             return new List<ValidationResult>();
         }
@@ -71,7 +71,7 @@ namespace Steentoets.Data
         public IEnumerable<ValidationResult> Validation()
         {
             var validations = Validator.Validate(this).ToList();
-            validations.AddRange(SetAndValidateDependendParameters());
+            validations.AddRange(SetAndValidateDependentParameters());
             return validations;
         }
 

@@ -259,7 +259,7 @@ namespace Steentoets.Data
         public IEnumerable<ValidationResult> Validation()
         {
             var validationResults = Validator.Validate(this).ToList();
-            validationResults.AddRange(SetAndValidateDependendParameters());
+            validationResults.AddRange(SetAndValidateDependentParameters());
 
             return validationResults;
         }
@@ -279,7 +279,7 @@ namespace Steentoets.Data
         /// Sets the and validate dependend parameters.
         /// </summary>
         /// <returns>Returns validated dependend parameters.</returns>
-        private IEnumerable<ValidationResult> SetAndValidateDependendParameters()
+        private IEnumerable<ValidationResult> SetAndValidateDependentParameters()
         {
             var results = new List<ValidationResult>();
 

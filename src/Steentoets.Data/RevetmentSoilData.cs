@@ -25,13 +25,13 @@ namespace Steentoets.Data
         public IEnumerable<ValidationResult> Validation(double coverlayercode)
         {
             List<ValidationResult> results = Validator.Validate(this).ToList();
-            results.AddRange(SetAndValidateDependendParameters(coverlayercode));
+            results.AddRange(SetAndValidateDependentParameters(coverlayercode));
             return results;
         }
 
-        #region SetAndValidateDependendParameters
+        #region SetAndValidateDependentParameters
 
-        private IEnumerable<ValidationResult> SetAndValidateDependendParameters(double coverlayercode)
+        private IEnumerable<ValidationResult> SetAndValidateDependentParameters(double coverlayercode)
         {
             List<ValidationResult> results = new List<ValidationResult>();
             results.AddRange(SetLayerParameters(coverlayercode));
