@@ -8,7 +8,7 @@ namespace Steentoets.Data
     using Specification.Validation;
 
     /// <summary>
-    /// Part of <see cref="RevetmentColumnData"/> with all data specific for geotextile data (sheets).
+    /// Part of <see cref="RevetmentGeoTextileLayer"/> with all data specific for geotextile data (sheets).
     /// </summary>
     [Serializable]
     public class RevetmentGeoTextileData : ILogAppender, ILogSubject
