@@ -95,8 +95,8 @@ namespace Steentoets.Data
             if (result.IsGrouted())
             {
                 //some material types will never be grouted, leave them out
-                bool isIgnoredForVoranhang = new AnyOfSpecification<double>(11, 11.1, 11.2, 11.4, 28.1, 28.2).IsSatisfiedBy(segment.GetCoverLayer().CoverLayerData.CoverLayerMaterial.Code2IDs());
-                if (!data.IsIngewassen && !isIgnoredForVoranhang)
+                bool isNeverGrouted = new AnyOfSpecification<double>(11, 11.1, 11.2, 11.4, 28.1, 28.2).IsSatisfiedBy(segment.GetCoverLayer().CoverLayerData.CoverLayerMaterial.Code2IDs());
+                if (!data.IsIngewassen && !isNeverGrouted)
                 {
                     data.IsIngewassen = true;
                     data.NInwasInstroom = data.NInwas;
@@ -154,13 +154,13 @@ namespace Steentoets.Data
         /// <returns>S in m</returns>
         public static double? GetDefaultJointGrouted(RevetmentSegmentResult result, RevetmentSegment segment)
         {
-            var w = 0.0;
+            var openAreaPercentage = 0.0;
 
             switch (Convert.ToInt32((segment.GetTopLayerCode() - segment.GetTopLayerMaterial().TertiaryID / 100.0) * 10.0))
             {
                 case 116:
                 case 117:
-                    w = 7;
+                    openAreaPercentage = 7;
                     break;
                 case 270:
                 case 271:
@@ -168,18 +168,18 @@ namespace Steentoets.Data
                 case 275:
                 case 279:
                 case 370:
-                    w = 10;
+                    openAreaPercentage = 10;
                     break;
                 case 277:
-                    w = 9;
+                    openAreaPercentage = 9;
                     break;
                 case 276:
                 case 278:
-                    w = 8;
+                    openAreaPercentage = 8;
                     break;
                 case 273:
                 case 371:
-                    w = 11;
+                    openAreaPercentage = 11;
                     break;
                 case 260:
                 case 261:
@@ -191,14 +191,14 @@ namespace Steentoets.Data
                 case 284:
                 case 285:
                 case 286:
-                    w = 12;
+                    openAreaPercentage = 12;
                     break;
             }
 
             double B = result.BlockWidth;
             double L = result.BlockLength;
 
-            double S = BlockRevetmentFunctions.CalculateS(B, L, w / 100);
+            double S = BlockRevetmentFunctions.CalculateS(B, L, openAreaPercentage / 100);
 
             if (S < 1e-10)
             {
@@ -328,12 +328,12 @@ namespace Steentoets.Data
         {
             double labda = 1e+30;
 
-            var coverLayerTypes = new AnyOfSpecification<double>(11.6, 11.7);
+            var verkalitCoverLayerTypes = new AnyOfSpecification<double>(11.6, 11.7);
 
             if (Math.Abs(data.KTop) > 0)
             {
                 labda = Math.Sqrt(data.Di * (data.b1 * data.kf1 + data.b2 * data.kf2) / data.KTop);
-                if (coverLayerTypes.IsSatisfiedBy(data.TopLayerId))
+                if (verkalitCoverLayerTypes.IsSatisfiedBy(data.TopLayerId))
                 {
                     return labda;
                 }
@@ -430,9 +430,9 @@ namespace Steentoets.Data
         /// <returns>Corrected d15 for given cover layer type</returns>
         public double ApplyLowerLimitsFirstFilterLayerD15(double coverlayertype, double d15)
         {
-            var coverLayerTypes = new AnyOfSpecification<double>(11.6, 11.7);
+            var verkalitCoverLayerTypes = new AnyOfSpecification<double>(11.6, 11.7);
 
-            return Math.Max(!coverLayerTypes.IsSatisfiedBy(coverlayertype) ? 0.003 : 0.0001, d15);
+            return Math.Max(!verkalitCoverLayerTypes.IsSatisfiedBy(coverlayertype) ? 0.003 : 0.0001, d15);
         }
 
         /// <summary>
@@ -586,12 +586,12 @@ namespace Steentoets.Data
                 }
             }
 
-            int cc = -1;
+            int holeIndex = -1;
             foreach (var hole in data.Holes)
             {
-                cc++;
-                Hole dataHole = topLayer.GetHole(cc);
-                switch (cc)
+                holeIndex++;
+                Hole dataHole = topLayer.GetHole(holeIndex);
+                switch (holeIndex)
                 {
                     case 0:
                     case 1:

@@ -43,9 +43,9 @@ namespace Steentoets.Data
 
             var parallelJointWidth = WidthJointsParallelWaterLine;
             var perpendicularJointWidth = WidthJointsPerpendicularWaterLine;
-            var onechtReductieNUitsplitsing = (perpendicularJointWidth * (BlockWidth + parallelJointWidth) + parallelJointWidth * BlockLength + holesArea) / ((BlockWidth + parallelJointWidth) * (BlockLength + perpendicularJointWidth));
+            var omega = (perpendicularJointWidth * (BlockWidth + parallelJointWidth) + parallelJointWidth * BlockLength + holesArea) / ((BlockWidth + parallelJointWidth) * (BlockLength + perpendicularJointWidth));
 
-            return CoverLayerMaterial.IsPBAOverlaging() ? 0.8 * onechtReductieNUitsplitsing : onechtReductieNUitsplitsing;
+            return CoverLayerMaterial.IsPBAOverlaging() ? 0.8 * omega : omega;
         }
         #endregion Methods
     }

@@ -287,8 +287,8 @@ namespace Steentoets.Data
 
             if ((!HolesPresent() && (WidthJointsPerpendicularWaterLine < 1E-10 && WidthJointsParallelWaterLine < 1E-10)) || CoverLayerMaterial.IsCoverLayerColumn())
             {
-                var tmpisPbaOverlaging = CoverLayerMaterial.IsPBAOverlaging() && !CalculateS().AlmostEquals(double.MinValue);
-                WidthJointsPerpendicularWaterLine = tmpisPbaOverlaging ? 0.8 * CalculateS() : CalculateS();
+                var isPbaOverlaging = CoverLayerMaterial.IsPBAOverlaging() && !CalculateS().AlmostEquals(double.MinValue);
+                WidthJointsPerpendicularWaterLine = isPbaOverlaging ? 0.8 * CalculateS() : CalculateS();
                 validationErrors.Add(
                     new ValidationResult
                     {
@@ -297,7 +297,7 @@ namespace Steentoets.Data
                         Tag = LogSubject,
                         Text = String.Format(ResourceManager.GetResourceString("DefaultSsValueSetID"), WidthJointsPerpendicularWaterLine)
                     });
-                WidthJointsParallelWaterLine = tmpisPbaOverlaging ? 0.8 * CalculateS() : CalculateS();
+                WidthJointsParallelWaterLine = isPbaOverlaging ? 0.8 * CalculateS() : CalculateS();
                 validationErrors.Add(
                     new ValidationResult
                     {
@@ -447,8 +447,8 @@ namespace Steentoets.Data
             {
                 return validationErrors;
             }
-            var tmpisPbaOverlaging = CoverLayerMaterial.IsPBAOverlaging();
-            RelativeOpenArea = tmpisPbaOverlaging && !relativeOpenAreaInput.AlmostEquals(double.MinValue) ? 0.8 * relativeOpenAreaInput : RelativeOpenArea;
+            var isPbaOverlaging = CoverLayerMaterial.IsPBAOverlaging();
+            RelativeOpenArea = isPbaOverlaging && !relativeOpenAreaInput.AlmostEquals(double.MinValue) ? 0.8 * relativeOpenAreaInput : RelativeOpenArea;
 
             if (IsGrouted())
             {
@@ -647,12 +647,12 @@ namespace Steentoets.Data
                 return validationErrors;
             }
 
-            var sElement2Dom = new AnyOfSpecification<double>(35);
-            var hierboven = sElement2Dom.IsSatisfiedBy(CoverLayerMaterial.Code());
+            var pbaCoverLayerSpecification = new AnyOfSpecification<double>(35);
+            var isPbaCoverLayer = pbaCoverLayerSpecification.IsSatisfiedBy(CoverLayerMaterial.Code());
 
             if (ThicknessCoverLayer.AlmostEquals(double.MinValue) || ThicknessCoverLayer.AlmostEquals(0))
             {
-                if (!sElement2Dom.IsSatisfiedBy(CoverLayerMaterial.Code()) && CoverLayerMaterial.IsCoverLayerSuitableForSafetyAssessment())
+                if (!pbaCoverLayerSpecification.IsSatisfiedBy(CoverLayerMaterial.Code()) && CoverLayerMaterial.IsCoverLayerSuitableForSafetyAssessment())
                 {
                     validationErrors.Add(
                         new ValidationResult
@@ -666,8 +666,8 @@ namespace Steentoets.Data
                 }
             }
 
-            var sSpecificationPbaDrainageLayer = new AnyOfSpecification<double>(25.1);
-            if (!hierboven && ThicknessCoverLayer > DefaultNInstroom && !sSpecificationPbaDrainageLayer.IsSatisfiedBy(CoverLayerMaterial.Code()))
+            var breuksteenOverlagingSpecification = new AnyOfSpecification<double>(25.1);
+            if (!isPbaCoverLayer && ThicknessCoverLayer > DefaultNInstroom && !breuksteenOverlagingSpecification.IsSatisfiedBy(CoverLayerMaterial.Code()))
             {
                 validationErrors.Add(
                     new ValidationResult
@@ -679,7 +679,7 @@ namespace Steentoets.Data
                     });
             }
 
-            if (!hierboven && ThicknessCoverLayer < 0.04)
+            if (!isPbaCoverLayer && ThicknessCoverLayer < 0.04)
             {
                 validationErrors.Add(
                     new ValidationResult

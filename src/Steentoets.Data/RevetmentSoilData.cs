@@ -42,7 +42,7 @@ namespace Steentoets.Data
         private IEnumerable<ValidationResult> SetLayerParameters(double coverlayercode)
         {
             List<ValidationResult> results = new List<ValidationResult>();
-            AnyOfSpecification<double> validCoverlayerCodes = new AnyOfSpecification<double>(new[]
+            AnyOfSpecification<double> verkalitCoverLayerCodes = new AnyOfSpecification<double>(new[]
             {
                 11.6, 11.7
             });
@@ -78,7 +78,7 @@ namespace Steentoets.Data
                         return results;
                     }
 
-                    if (validCoverlayerCodes.IsSatisfiedBy(coverlayercode))
+                    if (verkalitCoverLayerCodes.IsSatisfiedBy(coverlayercode))
                     {
                         if (D15 < 0.00001)
                         {
@@ -271,7 +271,7 @@ namespace Steentoets.Data
                         return results;
                     }
 
-                    if (validCoverlayerCodes.IsSatisfiedBy(coverlayercode))
+                    if (verkalitCoverLayerCodes.IsSatisfiedBy(coverlayercode))
                     {
                         if (!D15.AlmostEquals(double.MinValue) && D15 < 0.00001)
                         {
