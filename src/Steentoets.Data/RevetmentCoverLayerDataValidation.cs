@@ -173,7 +173,7 @@ namespace Steentoets.Data
         {
             var validationErrors = new List<ValidationResult>();
 
-            if (BlockWidth > DefaultNInstroom || BlockLength > DefaultNInstroom)
+            if (BlockWidth > 0.6 || BlockLength > 0.6)
             {
                 validationErrors.Add(
                     new ValidationResult
@@ -667,7 +667,7 @@ namespace Steentoets.Data
             }
 
             var breuksteenOverlagingSpecification = new AnyOfSpecification<double>(25.1);
-            if (!isPbaCoverLayer && ThicknessCoverLayer > DefaultNInstroom && !breuksteenOverlagingSpecification.IsSatisfiedBy(CoverLayerMaterial.Code()))
+            if (!isPbaCoverLayer && ThicknessCoverLayer > 0.6 && !breuksteenOverlagingSpecification.IsSatisfiedBy(CoverLayerMaterial.Code()))
             {
                 validationErrors.Add(
                     new ValidationResult
