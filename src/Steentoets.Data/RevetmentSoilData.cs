@@ -740,7 +740,7 @@ namespace Steentoets.Data
         {
             if (value.HasValue &&
                 !double.IsNaN(value.Value) &&
-                value != 1e30)
+                value != InvalidValues.CInvalid)
             {
                 d90 = value.GetValueOrDefault();
             }
