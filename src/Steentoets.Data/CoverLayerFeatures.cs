@@ -392,8 +392,7 @@ namespace Steentoets.Data
 
             foreach (var layer in data.FilterLayers)
             {
-                var layerType = layer.LayerType;
-                switch (layerType)
+                switch (layer.LayerType)
                 {
                     case LayerTypes.UpperFilterLayer:
                         data.AfTop1 = BlockRevetmentFunctions.CalculateAfTop(data.d15f1, data.nf1);
@@ -553,8 +552,6 @@ namespace Steentoets.Data
         private void SynchronizeData(CoverLayerFeaturesData data, RevetmentSegment segment)
         {
             RevetmentCoverLayerData topLayer = segment.GetCoverLayer().CoverLayerData;
-
-            topLayer.Holes.ToList();
 
             topLayer.KTopLangs = data.KTopLangs;
             topLayer.KTopLangsTo = data.KTopLangsTo;
