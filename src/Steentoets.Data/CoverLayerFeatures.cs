@@ -340,7 +340,7 @@ namespace Steentoets.Data
 
                 if (0.5 * data.Di > labda)
                 {
-                    LogAppenderExtensions.LogInfo(LogAppender, LogSubject, ResourceManager.GetResourceString("InfoMininumSeepageLengthId"));
+                    LogAppender.LogInfo(LogSubject, ResourceManager.GetResourceString("InfoMininumSeepageLengthId"));
 
                     labda = 0.5 * data.Di;
                 }

@@ -573,7 +573,7 @@ namespace Steentoets.Data
             var validationErrors = new List<ValidationResult>();
 
             var specificationOpening = new OneOrMoreZero();
-            if (Opening.AlmostEquals(double.MinValue) || ValidationExtensions.IfSatisfied(new[] { Opening }, specificationOpening))
+            if (Opening.AlmostEquals(double.MinValue) || new[] { Opening }.IfSatisfied(specificationOpening))
             {
                 if (CoverLayerMaterial == null)
                 {
