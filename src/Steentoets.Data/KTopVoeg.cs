@@ -68,8 +68,7 @@ namespace Steentoets.Data
 			}
 			this.InitializeParams(data);
 			double num = this.CalculateKVoeg(data);
-			bool flag = num / data.Aro * data.S / this.nu > 5000.0;
-			if (flag)
+			if (num / data.Aro * data.S / this.nu > 5000.0)
 			{
 				double num2 = 18.0 * System.Math.Log10(6.0 * data.S / System.Math.Pow(10.0, -4.0));
 				this.b_s = 2.0 / (data.S * System.Math.Pow(num2, 2.0) * System.Math.Pow(data.Aro, 2.0));

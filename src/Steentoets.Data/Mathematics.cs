@@ -15,9 +15,8 @@ namespace Steentoets.Data
 		}
 		public static double NormalizeAngle(double value)
 		{
-			bool flag = value > 360.0 || value < -360.0;
 			double result;
-			if (flag)
+			if (value > 360.0 || value < -360.0)
 			{
 				double num = System.Math.Floor(value / 360.0);
 				result = value - num * 360.0;
@@ -36,27 +35,23 @@ namespace Steentoets.Data
 		}
 		public static double Interpolate(double a, double b, double x, double y, double v)
 		{
-			bool flag = System.Math.Abs(b - a) < 1E-10;
-			if (flag)
+			if (System.Math.Abs(b - a) < 1E-10)
 			{
 				throw new System.ArgumentException(ResourceManager.GetResourceString("InterpolationErrorId"));
 			}
-			bool flag2 = b < a;
-			if (flag2)
+			if (b < a)
 			{
 				Mathematics.Swap(ref b, ref a);
 				Mathematics.Swap(ref x, ref y);
 			}
-			bool flag3 = v <= a;
 			double result;
-			if (flag3)
+			if (v <= a)
 			{
 				result = x;
 			}
 			else
 			{
-				bool flag4 = v >= b;
-				if (flag4)
+				if (v >= b)
 				{
 					result = y;
 				}
@@ -70,16 +65,14 @@ namespace Steentoets.Data
 		}
 		public static double ExtraOrInterpolate(double a, double b, double x, double y, double v)
 		{
-			bool flag = System.Math.Abs(b - a) < 1E-10;
 			double result;
-			if (flag)
+			if (System.Math.Abs(b - a) < 1E-10)
 			{
 				result = 1.0E+30;
 			}
 			else
 			{
-				bool flag2 = b < a;
-				if (flag2)
+				if (b < a)
 				{
 					Mathematics.Swap(ref b, ref a);
 					Mathematics.Swap(ref x, ref y);
@@ -107,16 +100,14 @@ namespace Steentoets.Data
 		}
 		public static double ExtraOrInterpolateAnglesDeg(double a, double b, double betaFrom, double betaTo, double v)
 		{
-			bool flag = System.Math.Abs(b - a) < 1E-10;
 			double result;
-			if (flag)
+			if (System.Math.Abs(b - a) < 1E-10)
 			{
 				result = 1.0E+30;
 			}
 			else
 			{
-				bool flag2 = b < a;
-				if (flag2)
+				if (b < a)
 				{
 					Mathematics.Swap(ref b, ref a);
 					Mathematics.Swap(ref betaFrom, ref betaTo);
@@ -138,16 +129,14 @@ namespace Steentoets.Data
 		}
 		public static double CurveAngle(double from, double to, double step)
 		{
-			bool flag = System.Math.Abs(step - 0.0) < 1E-10;
 			double result;
-			if (flag)
+			if (System.Math.Abs(step - 0.0) < 1E-10)
 			{
 				result = from;
 			}
 			else
 			{
-				bool flag2 = System.Math.Abs(from - to) < 1E-10 || System.Math.Abs(step - 1.0) < 1E-10;
-				if (flag2)
+				if (System.Math.Abs(from - to) < 1E-10 || System.Math.Abs(step - 1.0) < 1E-10)
 				{
 					result = to;
 				}
@@ -163,24 +152,21 @@ namespace Steentoets.Data
 		}
 		public static Vector2 Slerp(Vector2 from, Vector2 to, double step)
 		{
-			bool flag = System.Math.Abs(step - 0.0) < 1E-10;
 			Vector2 result;
-			if (flag)
+			if (System.Math.Abs(step - 0.0) < 1E-10)
 			{
 				result = from;
 			}
 			else
 			{
-				bool flag2 = from == to || System.Math.Abs(step - 1.0) < 1E-10;
-				if (flag2)
+				if (from == to || System.Math.Abs(step - 1.0) < 1E-10)
 				{
 					result = to;
 				}
 				else
 				{
 					double angle = System.Math.Acos(Mathematics.Dot(from, to));
-					bool flag3 = System.Math.Abs(angle - 0.0) < 1E-10;
-					if (flag3)
+					if (System.Math.Abs(angle - 0.0) < 1E-10)
 					{
 						result = to;
 					}
