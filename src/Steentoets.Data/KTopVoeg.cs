@@ -67,17 +67,17 @@ namespace Steentoets.Data
 				throw new System.ArgumentNullException("data");
 			}
 			this.InitializeParams(data);
-			double num = this.CalculateKVoeg(data);
-			if (num / data.Aro * data.S / this.nu > 5000.0)
+			double kVoeg = this.CalculateKVoeg(data);
+			if (kVoeg / data.Aro * data.S / this.nu > 5000.0)
 			{
-				double num2 = 18.0 * System.Math.Log10(6.0 * data.S / System.Math.Pow(10.0, -4.0));
-				this.b_s = 2.0 / (data.S * System.Math.Pow(num2, 2.0) * System.Math.Pow(data.Aro, 2.0));
+				double chezy = 18.0 * System.Math.Log10(6.0 * data.S / System.Math.Pow(10.0, -4.0));
+				this.b_s = 2.0 / (data.S * System.Math.Pow(chezy, 2.0) * System.Math.Pow(data.Aro, 2.0));
 				this.a_s = 0.0;
-				this.Aspleet = this.CalcualteASpleet(data);
+				this.Aspleet = this.CalculateASpleet(data);
 				this.Bspleet = this.CalculateBSpleet(data);
-				num = this.CalculateKVoeg(data);
+				kVoeg = this.CalculateKVoeg(data);
 			}
-			return num;
+			return kVoeg;
 		}
 		private double CalculateSpleetweerstandLaminair(KTopVoeg.KTopVoegData data)
 		{
@@ -89,21 +89,21 @@ namespace Steentoets.Data
 			double b = 0.5 * data.S;
 			return System.Math.Max(a, b);
 		}
-		private double CalcualteASpleet(KTopVoeg.KTopVoegData data)
+		private double CalculateASpleet(KTopVoeg.KTopVoegData data)
 		{
-			double num = this.a_s;
-			double num2 = data.S * data.AfTop / (this.pi * data.D * data.Aro) * System.Math.Log(data.S / (this.pi * this.e * data.Aro * this.Rmin));
-			double num3 = data.AgTg / (data.D * data.Aro);
-			double num4 = data.Ai / (2.0 * data.Aro);
-			return num + num2 + num3 + num4;
+			double slitTerm = this.a_s;
+			double afTopTerm = data.S * data.AfTop / (this.pi * data.D * data.Aro) * System.Math.Log(data.S / (this.pi * this.e * data.Aro * this.Rmin));
+			double agTgTerm = data.AgTg / (data.D * data.Aro);
+			double aiTerm = data.Ai / (2.0 * data.Aro);
+			return slitTerm + afTopTerm + agTgTerm + aiTerm;
 		}
 		private double CalculateBSpleet(KTopVoeg.KTopVoegData data)
 		{
-			double num = this.b_s + 1.0 / (9.8000000000000007 * data.D * System.Math.Pow(data.Aro, 2.0)) * (1.0 - 1.0 / data.NInwasInstroom + (1.0 - System.Math.Pow(data.Aro, 2.0)) / (2.0 * System.Math.Pow(data.NInstroom, 2.0))) + 1.0 / (9.8000000000000007 * data.D) * (1.0 - 1.0 / data.Aro);
-			double num2 = data.S * data.BfTop / (this.pi * data.D * data.Aro) * (data.S / (this.pi * this.Rmin * data.Aro) - 2.0);
-			double num3 = data.BgTg / (data.D * System.Math.Pow(data.Aro, 2.0));
-			double num4 = data.Bi / (2.0 * System.Math.Pow(data.Aro, 2.0));
-			return num + num2 + num3 + num4;
+			double slitTerm = this.b_s + 1.0 / (9.8000000000000007 * data.D * System.Math.Pow(data.Aro, 2.0)) * (1.0 - 1.0 / data.NInwasInstroom + (1.0 - System.Math.Pow(data.Aro, 2.0)) / (2.0 * System.Math.Pow(data.NInstroom, 2.0))) + 1.0 / (9.8000000000000007 * data.D) * (1.0 - 1.0 / data.Aro);
+			double bfTopTerm = data.S * data.BfTop / (this.pi * data.D * data.Aro) * (data.S / (this.pi * this.Rmin * data.Aro) - 2.0);
+			double bgTgTerm = data.BgTg / (data.D * System.Math.Pow(data.Aro, 2.0));
+			double biTerm = data.Bi / (2.0 * System.Math.Pow(data.Aro, 2.0));
+			return slitTerm + bfTopTerm + bgTgTerm + biTerm;
 		}
 		private double CalculateKVoeg(KTopVoeg.KTopVoegData data)
 		{
@@ -114,7 +114,7 @@ namespace Steentoets.Data
 			this.a_s = this.CalculateSpleetweerstandLaminair(data);
 			this.b_s = 0.0;
 			this.Rmin = this.CalculateRmin(data);
-			this.Aspleet = this.CalcualteASpleet(data);
+			this.Aspleet = this.CalculateASpleet(data);
 			this.Bspleet = this.CalculateBSpleet(data);
 		}
 		public class KTopVoegData

@@ -18,8 +18,8 @@ namespace Steentoets.Data
 			double result;
 			if (value > 360.0 || value < -360.0)
 			{
-				double num = System.Math.Floor(value / 360.0);
-				result = value - num * 360.0;
+				double turns = System.Math.Floor(value / 360.0);
+				result = value - turns * 360.0;
 			}
 			else
 			{
@@ -29,9 +29,9 @@ namespace Steentoets.Data
 		}
 		public static void Swap(ref double d1, ref double d2)
 		{
-			double num = d1;
+			double temp = d1;
 			d1 = d2;
-			d2 = num;
+			d2 = temp;
 		}
 		public static double Interpolate(double a, double b, double x, double y, double v)
 		{
@@ -57,8 +57,8 @@ namespace Steentoets.Data
 				}
 				else
 				{
-					double num = (v - a) / (b - a);
-					result = x * (1.0 - num) + num * y;
+					double fraction = (v - a) / (b - a);
+					result = x * (1.0 - fraction) + fraction * y;
 				}
 			}
 			return result;
@@ -77,8 +77,8 @@ namespace Steentoets.Data
 					Mathematics.Swap(ref b, ref a);
 					Mathematics.Swap(ref x, ref y);
 				}
-				double num = (v - a) / (b - a);
-				result = x * (1.0 - num) + num * y;
+				double fraction = (v - a) / (b - a);
+				result = x * (1.0 - fraction) + fraction * y;
 			}
 			return result;
 		}
@@ -113,9 +113,9 @@ namespace Steentoets.Data
 					Mathematics.Swap(ref betaFrom, ref betaTo);
 				}
 				double step = (v - a) / (b - a);
-				double angle = Mathematics.WrapBetween180(betaFrom);
-				double angle2 = Mathematics.WrapBetween180(betaTo);
-				result = Mathematics.Rad2Deg(Mathematics.CurveAngle(Mathematics.Deg2Rad(angle), Mathematics.Deg2Rad(angle2), step));
+				double wrappedFrom = Mathematics.WrapBetween180(betaFrom);
+				double wrappedTo = Mathematics.WrapBetween180(betaTo);
+				result = Mathematics.Rad2Deg(Mathematics.CurveAngle(Mathematics.Deg2Rad(wrappedFrom), Mathematics.Deg2Rad(wrappedTo), step));
 			}
 			return result;
 		}
@@ -142,10 +142,10 @@ namespace Steentoets.Data
 				}
 				else
 				{
-					Vector2 from2 = new Vector2(System.Math.Cos(from), System.Math.Sin(from));
-					Vector2 vector = new Vector2(System.Math.Cos(to), System.Math.Sin(to));
-					Vector2 vector2 = Mathematics.Slerp(from2, vector, step);
-					result = System.Math.Atan2(vector2.Y, vector2.X);
+					Vector2 fromVector = new Vector2(System.Math.Cos(from), System.Math.Sin(from));
+					Vector2 toVector = new Vector2(System.Math.Cos(to), System.Math.Sin(to));
+					Vector2 curved = Mathematics.Slerp(fromVector, toVector, step);
+					result = System.Math.Atan2(curved.Y, curved.X);
 				}
 			}
 			return result;
@@ -172,10 +172,10 @@ namespace Steentoets.Data
 					}
 					else
 					{
-						double num = System.Math.Sin(angle);
-						Vector2 vector = System.Math.Sin((1.0 - step) * angle) / num * from;
-						Vector2 vector2 = System.Math.Sin(step * angle) / num * to;
-						result = vector + vector2;
+						double sinAngle = System.Math.Sin(angle);
+						Vector2 fromPart = System.Math.Sin((1.0 - step) * angle) / sinAngle * from;
+						Vector2 toPart = System.Math.Sin(step * angle) / sinAngle * to;
+						result = fromPart + toPart;
 					}
 				}
 			}
