@@ -5,22 +5,22 @@ namespace Steentoets.Data
         /// <summary>
         /// The maximum value considered invalid for a double.
         /// </summary>
-        public const double MaxDoubleInvalid = 1.7976931348623157E+308;
+        public const double MaxDoubleInvalid = double.MaxValue;
 
         /// <summary>
         /// The minium value considered invalid for a double.
         /// </summary>
-        public const double MinDoubleInvalid = -1.7976931348623157E+308;
+        public const double MinDoubleInvalid = double.MinValue;
 
         /// <summary>
         /// The maximum value considered invalid for an integer.
         /// </summary>
-        public const int MaxInt = 2147483647;
+        public const int MaxInt = int.MaxValue;
 
         /// <summary>
         /// The minium value considered invalid for an integer.
         /// </summary>
-        public const int MinInt = -2147483648;
+        public const int MinInt = int.MinValue;
 
         public const double CInvalid = 1E+30;
         public const int CInvalidInt = -9999;

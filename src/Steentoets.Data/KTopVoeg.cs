@@ -48,8 +48,8 @@ namespace Steentoets.Data
 		}
 		public KTopVoeg()
 		{
-			this.pi = 3.1415926535897931;
-			this.e = 2.7182818284590451;
+			this.pi = Math.PI;
+			this.e = Math.E;
 			this.nu = 1.2000000000000001E-06;
 		}
 		public double CalculateKTopLangs(KTopVoeg.KTopVoegData data)
@@ -81,7 +81,7 @@ namespace Steentoets.Data
 		}
 		private double CalculateSpleetweerstandLaminair(KTopVoeg.KTopVoegData data)
 		{
-			return 12.0 * this.nu / (9.8000000000000007 * System.Math.Pow(data.S, 2.0) * data.Aro);
+			return 12.0 * this.nu / (9.8 * System.Math.Pow(data.S, 2.0) * data.Aro);
 		}
 		private double CalculateRmin(KTopVoeg.KTopVoegData data)
 		{
@@ -99,7 +99,7 @@ namespace Steentoets.Data
 		}
 		private double CalculateBSpleet(KTopVoeg.KTopVoegData data)
 		{
-			double slitTerm = this.b_s + 1.0 / (9.8000000000000007 * data.D * System.Math.Pow(data.Aro, 2.0)) * (1.0 - 1.0 / data.NInwasInstroom + (1.0 - System.Math.Pow(data.Aro, 2.0)) / (2.0 * System.Math.Pow(data.NInstroom, 2.0))) + 1.0 / (9.8000000000000007 * data.D) * (1.0 - 1.0 / data.Aro);
+			double slitTerm = this.b_s + 1.0 / (9.8 * data.D * System.Math.Pow(data.Aro, 2.0)) * (1.0 - 1.0 / data.NInwasInstroom + (1.0 - System.Math.Pow(data.Aro, 2.0)) / (2.0 * System.Math.Pow(data.NInstroom, 2.0))) + 1.0 / (9.8 * data.D) * (1.0 - 1.0 / data.Aro);
 			double bfTopTerm = data.S * data.BfTop / (this.pi * data.D * data.Aro) * (data.S / (this.pi * this.Rmin * data.Aro) - 2.0);
 			double bgTgTerm = data.BgTg / (data.D * System.Math.Pow(data.Aro, 2.0));
 			double biTerm = data.Bi / (2.0 * System.Math.Pow(data.Aro, 2.0));

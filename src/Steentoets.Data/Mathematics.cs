@@ -92,7 +92,7 @@ namespace Steentoets.Data
 		}
 		public static double WrapBetweenPi(double angle)
 		{
-			return angle + 6.2831853071795862 * System.Math.Floor((3.1415926535897931 - angle) / 6.2831853071795862);
+			return angle + 2 * Math.PI * System.Math.Floor((Math.PI - angle) / (2 * Math.PI));
 		}
 		public static double WrapBetween180(double angle)
 		{
@@ -121,11 +121,11 @@ namespace Steentoets.Data
 		}
 		public static double Rad2Deg(double angle)
 		{
-			return angle * 180.0 / 3.1415926535897931;
+			return angle * 180.0 / Math.PI;
 		}
 		public static double Deg2Rad(double angle)
 		{
-			return angle * 3.1415926535897931 / 180.0;
+			return angle * Math.PI / 180.0;
 		}
 		public static double CurveAngle(double from, double to, double step)
 		{
