@@ -161,7 +161,7 @@ namespace Steentoets.Data
 
             if (waveHeight < minWaveHeight)
             {
-                double period = 1.0e30;
+                double period = InvalidValues.CInvalid;
                 HydraulicSet lowestWaterLevelHydraulicSet = GetHydraulicSet(0);
                 var waveHeightLowestWaterLevel = lowestWaterLevelHydraulicSet.SignificantWaveHeight;
                 double periodLowestWaterLevel = lowestWaterLevelHydraulicSet.PeakPeriod;

@@ -151,19 +151,19 @@ namespace Steentoets.Data
 
             if (undertypes.Contains(SubSoilType.SandAsphalt))
             {
-                if (data.BKlei.Equals(1e30)
+                if (data.BKlei.Equals(InvalidValues.CInvalid)
                     && data.Toplayertype.IsCoverLayerSuitableForSafetyAssessment())
                 {
                     validateddata.ImportMessageData.AddMessage(new Message("WarningLaagDikteZandAsfaltBijKleiInvullenID",MessageTypes.Warning));
                 }
             }
 
-            if (data.D_PBA_ti.Equals(1e30) && data.Toplayertype.RevetmentLayout == RevetmentLayoutType.PBA)
+            if (data.D_PBA_ti.Equals(InvalidValues.CInvalid) && data.Toplayertype.RevetmentLayout == RevetmentLayoutType.PBA)
             {
                 validateddata.ImportMessageData.AddMessage(new Message("LayerTicknessPBAMissingId", MessageTypes.Error));
             }
 
-            if (data.D15_PBA.Equals(1e30) && data.Toplayertype.RevetmentLayout == RevetmentLayoutType.PBA)
+            if (data.D15_PBA.Equals(InvalidValues.CInvalid) && data.Toplayertype.RevetmentLayout == RevetmentLayoutType.PBA)
             {
                 validateddata.ImportMessageData.AddMessage(new Message("D15PBAMissingId", MessageTypes.Error));
             }

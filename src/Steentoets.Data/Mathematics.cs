@@ -68,7 +68,7 @@ namespace Steentoets.Data
 			double result;
 			if (System.Math.Abs(b - a) < 1E-10)
 			{
-				result = 1.0E+30;
+				result = InvalidValues.CInvalid;
 			}
 			else
 			{
@@ -103,7 +103,7 @@ namespace Steentoets.Data
 			double result;
 			if (System.Math.Abs(b - a) < 1E-10)
 			{
-				result = 1.0E+30;
+				result = InvalidValues.CInvalid;
 			}
 			else
 			{

@@ -30,15 +30,15 @@ namespace Steentoets.Data
             {
                 new PorosityTable(SubSoilType.BrokenGravel, "Steenslag", 0.4),
                 new PorosityTable(SubSoilType.MineStone, "Mijnsteen (breed gegradeerd)", 0.3),
-                new PorosityTable(SubSoilType.Geotextiel, "geotextiel", 1e30),
+                new PorosityTable(SubSoilType.Geotextiel, "geotextiel", InvalidValues.CInvalid),
                 new PorosityTable(SubSoilType.Gravel, "grind", 0.4),
-                new PorosityTable(SubSoilType.BrickLayer, "Vlijlaag (mits het minstens 2 lagen zijn en in goede staat)", 1e30),
+                new PorosityTable(SubSoilType.BrickLayer, "Vlijlaag (mits het minstens 2 lagen zijn en in goede staat)", InvalidValues.CInvalid),
                 new PorosityTable(SubSoilType.Slag, "Slakken", 0.4),
                 new PorosityTable(SubSoilType.BrickRubble, "Puin", 0.4),
-                new PorosityTable(SubSoilType.Clay, "Klei", 1e30),
-                new PorosityTable(SubSoilType.SandAsphalt, "ZandAsfalt", 1e30),
-                new PorosityTable(SubSoilType.Sand, "Zand", 1e30),
-                new PorosityTable(SubSoilType.Unknown, "Unknown", 1e30)
+                new PorosityTable(SubSoilType.Clay, "Klei", InvalidValues.CInvalid),
+                new PorosityTable(SubSoilType.SandAsphalt, "ZandAsfalt", InvalidValues.CInvalid),
+                new PorosityTable(SubSoilType.Sand, "Zand", InvalidValues.CInvalid),
+                new PorosityTable(SubSoilType.Unknown, "Unknown", InvalidValues.CInvalid)
             };
         }
 }

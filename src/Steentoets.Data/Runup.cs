@@ -88,8 +88,7 @@ namespace Steentoets.Data
 
         public void CalculateOploop(RunupData data)
         {
-            const double defaultValue = 1e30;
-            data.oploop = defaultValue;
+            data.oploop = InvalidValues.CInvalid;
 
             if (ValidationExtensions.IfSatisfied(new[]
                                     {
