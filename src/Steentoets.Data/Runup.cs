@@ -48,42 +48,42 @@ namespace Steentoets.Data
             LogAppender = ActiveSegment.LogAppender;
             LogSubject = ActiveSegment;
 
-            var hMean = ActiveSegment.ParentCrossSectionInfo.HydraulicCondition.NormativeWaterLevel;
-            ActiveSegment.SignificantWaveHeightAtNormativeLevel = ActiveSegment.Hs(hMean);
-            ActiveSegment.PeakPeriodAtNormativeLevel = ActiveSegment.Tp(hMean);
-            ActiveSegment.dbRunup = ActiveSegment.ParentCrossSectionInfo.GetdB(hMean);
+            var normativeWaterLevel = ActiveSegment.ParentCrossSectionInfo.HydraulicCondition.NormativeWaterLevel;
+            ActiveSegment.SignificantWaveHeightAtNormativeLevel = ActiveSegment.Hs(normativeWaterLevel);
+            ActiveSegment.PeakPeriodAtNormativeLevel = ActiveSegment.Tp(normativeWaterLevel);
+            ActiveSegment.dbRunup = ActiveSegment.ParentCrossSectionInfo.GetdB(normativeWaterLevel);
             
             ActiveSegment.BBermRunup = ActiveSegment.GetBBerm(
-                hMean,
+                normativeWaterLevel,
                 ActiveSegment.indBerm,
                 ActiveSegment.ZTop,
                 ActiveSegment.ZOnder,
                 ActiveSegment);
             
             ActiveSegment.LBermRunup = ActiveSegment.ParentCrossSectionInfo.GetLBermOploop(
-                hMean,
+                normativeWaterLevel,
                 ActiveSegment.dbRunup,
                 ActiveSegment.SignificantWaveHeightAtNormativeLevel);
 
-            var revetmentData = new RunupData
+            var runupData = new RunupData
             {
-                h_toets = hMean,
+                h_toets = normativeWaterLevel,
                 dBOploop = ActiveSegment.dbRunup,
                 BBermOploop = ActiveSegment.BBermRunup,
                 LBermOploop = ActiveSegment.LBermRunup,
-                hMWS = hMean,
+                hMWS = normativeWaterLevel,
                 hs_toets = ActiveSegment.SignificantWaveHeightAtNormativeLevel,
                 tp_toets = ActiveSegment.PeakPeriodAtNormativeLevel,
-                beta = ActiveSegment.Beta(hMean)
+                beta = ActiveSegment.Beta(normativeWaterLevel)
             };
 
-            CalculateTanaOploop(revetmentData);
-            CalculateKsiOploop(revetmentData);
-            CalculateOploop(revetmentData);
+            CalculateTanaOploop(runupData);
+            CalculateKsiOploop(runupData);
+            CalculateOploop(runupData);
 
-            ActiveSegment.TanaRunup = revetmentData.tana_oploop;
-            ActiveSegment.ksi_op_toets = revetmentData.ksi_toets;
-            ActiveSegment.RunupZTwoProcent = revetmentData.oploop;
+            ActiveSegment.TanaRunup = runupData.tana_oploop;
+            ActiveSegment.ksi_op_toets = runupData.ksi_toets;
+            ActiveSegment.RunupZTwoProcent = runupData.oploop;
         }
 
         public void CalculateOploop(RunupData data)
@@ -113,20 +113,20 @@ namespace Steentoets.Data
             }
 
             var hSMax = 2*data.hs_toets;
-            var frunon = 1.0;
+            var gammaBerm = 1.0;
 
-            var trabarac = Math.Abs(data.LBermOploop) > 1.0E-10;
-            if (trabarac)
+            var hasBerm = Math.Abs(data.LBermOploop) > 1.0E-10;
+            if (hasBerm)
             {
                 var tphi = Math.Min(Math.Abs(Math.PI*data.dBOploop/hSMax), Math.PI);
-                frunon = Math.Max(1 - data.BBermOploop/data.LBermOploop*(0.5 + 0.5*Math.Cos(tphi)), 0.6);
+                gammaBerm = Math.Max(1 - data.BBermOploop/data.LBermOploop*(0.5 + 0.5*Math.Cos(tphi)), 0.6);
             }
 
-            var foud = Math.Max(1 - 0.0022*Math.Abs(data.beta), 0.824);
-            var foud1 = 1.6625*frunon*data.ksi_toets/1.084;
-            var foud2 = 0.95*(4.30 - 1.600/Math.Sqrt(data.ksi_toets/1.084));
+            var gammaBeta = Math.Max(1 - 0.0022*Math.Abs(data.beta), 0.824);
+            var relativeRunupBreaking = 1.6625*gammaBerm*data.ksi_toets/1.084;
+            var relativeRunupMaximum = 0.95*(4.30 - 1.600/Math.Sqrt(data.ksi_toets/1.084));
 
-            data.oploop = foud*data.hs_toets*Math.Min(foud1, foud2);
+            data.oploop = gammaBeta*data.hs_toets*Math.Min(relativeRunupBreaking, relativeRunupMaximum);
         }
 
         public void CalculateKsiOploop(RunupData data)
