@@ -3,7 +3,6 @@ using Steentoets.Data.Specifications;
 using Steentoets.Infrastructure;
 using Steentoets.Specification;
 using Steentoets.Specification.Validation;
-using ValidationExtensions = Steentoets.Specification.Validation.ValidationExtensions;
 
 namespace Steentoets.Data
 {
@@ -90,19 +89,19 @@ namespace Steentoets.Data
         {
             data.oploop = InvalidValues.CInvalid;
 
-            if (ValidationExtensions.IfSatisfied(new[]
+            if (new[]
                                     {
                                         data.LBermOploop,
                                         data.BBermOploop,
                                         data.dBOploop,
                                         data.hs_toets,
                                         data.ksi_toets
-                                    }, new OneOrMoreInvalid()))
+                                    }.IfSatisfied(new OneOrMoreInvalid()))
             {
                 return;
             }
 
-            if (ValidationExtensions.IfSatisfied(new[] { data.ksi_toets, data.hs_toets }, new OneOrMoreZero()))
+            if (new[] { data.ksi_toets, data.hs_toets }.IfSatisfied(new OneOrMoreZero()))
             {
                 return;
             }
@@ -135,12 +134,12 @@ namespace Steentoets.Data
 
             if (data.tp_toets > 30)
             {
-                LogAppenderExtensions.LogInfo(LogAppender, LogSubject, string.Format(ResourceManager.GetResourceString("InfoMaxTpBijToetsPeilGehanteerdID"), data.tp_toets));
+                LogAppender.LogInfo(LogSubject, string.Format(ResourceManager.GetResourceString("InfoMaxTpBijToetsPeilGehanteerdID"), data.tp_toets));
             }
 
             if (data.hs_toets > 10)
             {
-                LogAppenderExtensions.LogInfo(LogAppender, LogSubject, string.Format(ResourceManager.GetResourceString("InfoMaxHsBijToetsPeilGehanteerdID"), data.hs_toets));
+                LogAppender.LogInfo(LogSubject, string.Format(ResourceManager.GetResourceString("InfoMaxHsBijToetsPeilGehanteerdID"), data.hs_toets));
             }
 
             data.ksi_toets = GeneralCalculationFunctions.GetBreakerParameter(data.tana_oploop, data.hs_toets, data.tp_toets);
