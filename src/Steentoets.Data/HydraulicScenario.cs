@@ -196,8 +196,7 @@ namespace Steentoets.Data
             HydraulicSet previousEntry = null;
             if (hydraulicSets.Count == 1)
             {
-                previousEntry = hydraulicSets[0];
-                return previousEntry;
+                return hydraulicSets[0];
             }
 
             if (waterLevel < hydraulicSets[0].WaterLevel)
