@@ -176,13 +176,13 @@ namespace Steentoets.Data
             return GetHydraulicSetForWaterLevel(waterLevel).PeakPeriod;
         }
 
-        internal HydraulicSet GetHydraulicSet(int iset)
+        internal HydraulicSet GetHydraulicSet(int index)
         {
-            if (iset < 0 || iset >= hydraulicSets.Count)
+            if (index < 0 || index >= hydraulicSets.Count)
             {
                 return null;
             }
-            return hydraulicSets[iset];
+            return hydraulicSets[index];
         }
 
         /// <summary>
@@ -283,13 +283,13 @@ namespace Steentoets.Data
         /// <summary>
         /// Compare function for sorting hydraulic sets by waterlevel
         /// </summary>
-        /// <param name="waterLevel1">First entry</param>
-        /// <param name="waterLevel2">Second entry</param>
+        /// <param name="first">First entry</param>
+        /// <param name="second">Second entry</param>
         ///  <returns>1 if first entry has largest water level, -1 if second entry has largest water level
         ///   and 0 if water levels are equal</returns>
-        private int Compare(HydraulicSet waterLevel1, HydraulicSet waterLevel2)
+        private int Compare(HydraulicSet first, HydraulicSet second)
         {
-            return waterLevel1.WaterLevel.CompareTo(waterLevel2.WaterLevel);
+            return first.WaterLevel.CompareTo(second.WaterLevel);
         }
     }
 }

@@ -17,14 +17,14 @@ namespace Steentoets.Data
             var xmlInputSubAreas = xmlInputArea.SubAreas;
             foreach (var xmlInputSubArea in xmlInputSubAreas)
             {
-                var area = new SubArea();
-                inputArea.Add(area);
+                var subArea = new SubArea();
+                inputArea.Add(subArea);
 
                 var xmlInputRevetmentCrossSections = xmlInputSubArea.RevetmentCrossSections;
                 foreach (var xmlInputRevetmentCrossSection in xmlInputRevetmentCrossSections)
                 {
                     var crossSectionInfo = new RevetmentCrossSectionInfo();
-                    area.AddRevetmentCrossSectionInfo(crossSectionInfo);
+                    subArea.AddRevetmentCrossSectionInfo(crossSectionInfo);
 
                     crossSectionInfo.SetBetaDikeNormal(xmlInputRevetmentCrossSection.LevelToeDike);
 

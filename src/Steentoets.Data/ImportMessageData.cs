@@ -32,7 +32,7 @@ namespace Steentoets.Data
                 return returnString;
             }
 
-            var currentMessages = messages.Where(obj => messagetype == obj.Type);
+            var currentMessages = messages.Where(message => messagetype == message.Type);
 
             foreach (var message in currentMessages)
             {

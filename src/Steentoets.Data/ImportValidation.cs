@@ -77,7 +77,7 @@ namespace Steentoets.Data
                 return;
             }
 
-            AnyOfSpecification<SubSoilType> oplossteenSpecification = new AnyOfSpecification<SubSoilType>(new[]
+            AnyOfSpecification<SubSoilType> granularFilterSpecification = new AnyOfSpecification<SubSoilType>(new[]
                                                                                         {
                                                                                             SubSoilType.MineStone,
                                                                                             SubSoilType.Gravel,
@@ -90,7 +90,7 @@ namespace Steentoets.Data
                 !InvalidValues.IsInvalidOrLessEqualZero(data.D50f1_i) ||
                 !InvalidValues.IsInvalidOrLessEqualZero(data.Nf1_i))
             {
-                if (!oplossteenSpecification.IsSatisfiedByList(undertypes))
+                if (!granularFilterSpecification.IsSatisfiedByList(undertypes))
                 {
                     validateddata.ImportMessageData.AddMessage(new Message("WarningFilterIngevoegdID",MessageTypes.Warning));
                     undertypes.Insert(0, SubSoilType.BrokenGravel);
