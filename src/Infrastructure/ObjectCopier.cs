@@ -51,7 +51,7 @@ namespace Steentoets.Infrastructure
                 copies.Add(source, arrayCopy);
                 for (var i = 0; i < array.Length; i++)
                 {
-                    var index = IndexOf(array, i);
+                    var index = GetIndices(array, i);
                     arrayCopy.SetValue(Copy(array.GetValue(index), copies), index);
                 }
 
@@ -78,7 +78,7 @@ namespace Steentoets.Infrastructure
             }
         }
 
-        private static int[] IndexOf(Array array, int position)
+        private static int[] GetIndices(Array array, int position)
         {
             var index = new int[array.Rank];
             for (var dimension = array.Rank - 1; dimension >= 0; dimension--)
