@@ -3,7 +3,7 @@ using System;
 namespace Steentoets.Data
 {
     /// <summary>
-    /// Utitly for the enumerations.
+    /// Utility for the enumerations.
     /// </summary>
     public class EnumerateMethods
     {

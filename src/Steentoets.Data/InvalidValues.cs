@@ -8,7 +8,7 @@ namespace Steentoets.Data
         public const double MaxDoubleInvalid = double.MaxValue;
 
         /// <summary>
-        /// The minium value considered invalid for a double.
+        /// The minimum value considered invalid for a double.
         /// </summary>
         public const double MinDoubleInvalid = double.MinValue;
 
@@ -18,7 +18,7 @@ namespace Steentoets.Data
         public const int MaxInt = int.MaxValue;
 
         /// <summary>
-        /// The minium value considered invalid for an integer.
+        /// The minimum value considered invalid for an integer.
         /// </summary>
         public const int MinInt = int.MinValue;
 
