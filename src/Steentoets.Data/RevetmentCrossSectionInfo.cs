@@ -31,15 +31,15 @@ namespace Steentoets.Data
         private readonly IList<RevetmentSegment> buitenberms = new List<RevetmentSegment>();
         private readonly IList<RevetmentSegment> crests = new List<RevetmentSegment>();
         private bool applyAboveToetsPeilCriteria;
-        private bool applyLowerPeriodCriteria = true;
-        private double betaDijkNormaal = 1.0e30;
+        private bool applyLowerPeriodCriteria = DefaultApplyLowerPeriodCriteria;
+        private double betaDijkNormaal = DefaultBetaDikeNormal;
         private YesNoQuestionMark breedteKering = YesNoQuestionMark.No;
         private double coordinateX;
         private double coordinateY;
         private int dwarsprofielNummer;
-        private string name = "Example CrossSection";
+        private string name = DefaultName;
         private IHydraulicCondition hydraulicCondition;
-        private double tanabodem = 0.01;
+        private double tanabodem = DefaultSlopeForShore;
         private double zbodem = Double.MaxValue;
         [NonSerialized]
         private Action<LogMessage> logAppender;
