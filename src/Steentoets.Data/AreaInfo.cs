@@ -41,7 +41,7 @@ namespace Steentoets.Data
 
 		public void SetDensityWater(double? value)
 		{
-			if (value == null || double.IsNaN(value.Value) || value.Value == 1e30)
+			if (value == null || double.IsNaN(value.Value) || value.Value == InvalidValues.CInvalid)
 			{
 				DensityWater = DefaultDensityWater;
 				LogAppender.LogInfo(this, string.Format(ResourceManager.GetResourceString("DefaultRhoWaterValueIsSetID"), DensityWater));

@@ -91,7 +91,7 @@ namespace Steentoets.Data
             }
         }
 
-        [SpecificationAttribute(typeof(BetaMinMaxSpecifications), new object[] { -360.0, 360.0, 1.0e30 })]
+        [SpecificationAttribute(typeof(BetaMinMaxSpecifications), new object[] { -360.0, 360.0, InvalidValues.CInvalid })]
         public double BetaDikeNormal
         {
             get
@@ -671,7 +671,7 @@ namespace Steentoets.Data
                 return segments[segments.Count - 1].Geometry.UpperBoundary;
             }
 
-            return DefaultBetaDikeNormal;
+            return InvalidValues.CInvalid;
         }
 
         public TransitionStructureType DetermineMaatgevendeOvergang(double zbmaatgevend)
@@ -693,14 +693,14 @@ namespace Steentoets.Data
 
             if (anyOfSpecification.IsSatisfiedBy(segment.SegmentType))
             {
-                return DefaultBetaDikeNormal;
+                return InvalidValues.CInvalid;
             }
 
             IEnumerable<RevetmentSegment> segmentTypes = GetSegmentsBySegmentType(types);
 
             if (!segmentTypes.Any())
             {
-                return DefaultBetaDikeNormal;
+                return InvalidValues.CInvalid;
             }
 
             return SelectZoVoorSegmentTypes(segmentTypes, hMWS_i, tana_fict_i, x_fiwmax);
@@ -719,7 +719,7 @@ namespace Steentoets.Data
 
             if (!overgangen.Any())
             {
-                return DefaultBetaDikeNormal;
+                return InvalidValues.CInvalid;
             }
             
             return SelectZbVoorOvergangen(overgangen, hMWS_i, tana_fict_i, x_fiwmax);
@@ -776,7 +776,7 @@ namespace Steentoets.Data
             IEnumerable<RevetmentSegment> segments = GetSegmentsBySegmentTypes(anyOfSegmentType);
             if (!segments.Any())
             {
-                return DefaultBetaDikeNormal;
+                return InvalidValues.CInvalid;
             }
 
             if (segments.Count() == 1)
@@ -784,7 +784,7 @@ namespace Steentoets.Data
                 if (segments.ElementAt(0).SegmentType == SegmentTypes.BuitenBerm)
                 {
                     this.LogAppender.LogError(segment, string.Format(ResourceManager.GetResourceString("ErrorOnderTaludOnbekendID")));
-                    return DefaultBetaDikeNormal;
+                    return InvalidValues.CInvalid;
                 }
 
                 return segments.ElementAt(0).Geometry.TangentSlopeAngle;
@@ -839,7 +839,7 @@ namespace Steentoets.Data
 
             if (Math.Abs(zlBelow - zlAbove) < 1.0e-10)
             {
-                return DefaultBetaDikeNormal;
+                return InvalidValues.CInvalid;
             }
 
             double pointOne =
@@ -857,7 +857,7 @@ namespace Steentoets.Data
             {
                 if (this.revetmentSegments.Count() != segmentWithHigherZbThanZPlus.Count())
                 {
-                    return DefaultBetaDikeNormal;
+                    return InvalidValues.CInvalid;
                 }
 
                 IEnumerable<RevetmentSegment> kruin = GetSegmentsBySegmentType(SegmentTypes.Kruin);
@@ -902,7 +902,7 @@ namespace Steentoets.Data
 
             if (Math.Abs(zlBelow - zlAbove) <= 1.0e-10)
             {
-                return DefaultBetaDikeNormal;
+                return InvalidValues.CInvalid;
             }
 
             double pointTwo =
@@ -914,7 +914,7 @@ namespace Steentoets.Data
             {
                 if (Math.Abs(pointOne - pointTwo) < 1.0e-10)
                 {
-                    return DefaultBetaDikeNormal;
+                    return InvalidValues.CInvalid;
                 }
 
                 LogAppender.LogInfo(segmentJ, ResourceManager.GetResourceString("InfoOploopBerekendZonderBermID"));
@@ -925,7 +925,7 @@ namespace Steentoets.Data
 
             if ((Math.Abs(pointOne - pointTwo) - sumOfBermWidthRelevantBlock) < 1.0e-10)
             {
-                return DefaultBetaDikeNormal;
+                return InvalidValues.CInvalid;
             }
 
             LogAppender.LogInfo(segmentJ, ResourceManager.GetResourceString("InfoOploopBerekendMetBermID"));
@@ -937,7 +937,7 @@ namespace Steentoets.Data
         {
             if (new[] { h_toets_i, dB_i, hs_toets_i }.IfSatisfied(new OneOrMoreInvalid()))
             {
-                return DefaultBetaDikeNormal;
+                return InvalidValues.CInvalid;
             }
 
             IEnumerable<RevetmentSegment> bermen = GetSegmentsBySegmentType(SegmentTypes.BuitenBerm);
@@ -959,7 +959,7 @@ namespace Steentoets.Data
             {
                 if (this.revetmentSegments.ElementAt(0).Geometry.LowerBoundary <= ZMin)
                 {
-                    return DefaultBetaDikeNormal;
+                    return InvalidValues.CInvalid;
                 }
 
                 segmentI = this.revetmentSegments.ElementAt(0);
@@ -1000,7 +1000,7 @@ namespace Steentoets.Data
 
             if (Math.Abs(zrBelow - zlBelow) < 1.0e-10)
             {
-                return DefaultBetaDikeNormal;
+                return InvalidValues.CInvalid;
             }
 
             double pointTwo = pointOne + ((h_toets_i - dB_i - hs_toets_i - zlAbove) / (zrBelow - zlBelow)) * (yrAbove - yrBelow);
@@ -1015,7 +1015,7 @@ namespace Steentoets.Data
             {
                 if (this.revetmentSegments.Count() != segmentWithHigherZbThanZPlus.Count())
                 {
-                    return DefaultBetaDikeNormal;
+                    return InvalidValues.CInvalid;
                 }
 
                 IEnumerable<RevetmentSegment> kruin = GetSegmentsBySegmentType(SegmentTypes.Kruin);
@@ -1072,7 +1072,7 @@ namespace Steentoets.Data
 
             if (Math.Abs(zrBelow - zlBelow) < 1.0e-10)
             {
-                return DefaultBetaDikeNormal;
+                return InvalidValues.CInvalid;
             }
 
             double pointThree = pointOne + ((h_toets_i - dB_i + hs_toets_i - zlAbove) / (zrBelow - zlBelow)) * (yrAbove - yrbelow);
@@ -1723,14 +1723,14 @@ namespace Steentoets.Data
 
             if (!segmenttypes.Any())
             {
-                return DefaultBetaDikeNormal;
+                return InvalidValues.CInvalid;
             }
 
             IEnumerable<RevetmentSegment> types = segmenttypes.Where(s => s.Geometry.LowerBoundary > lowerbound);
 
             if (!types.Any())
             {
-                return DefaultBetaDikeNormal;
+                return InvalidValues.CInvalid;
             }
 
             return types.Min(s => s.Geometry.LowerBoundary);
@@ -1742,14 +1742,14 @@ namespace Steentoets.Data
 
             if (!overgangen.Any())
             {
-                return DefaultBetaDikeNormal;
+                return InvalidValues.CInvalid;
             }
 
             IEnumerable<RevetmentSegment> segments = overgangen.Where(s => s.Geometry.UpperBoundary > lowerbound);
 
             if (!segments.Any())
             {
-                return DefaultBetaDikeNormal;
+                return InvalidValues.CInvalid;
             }
 
             return segments.Min(s => s.Geometry.UpperBoundary);
