@@ -1548,7 +1548,7 @@ namespace Steentoets.Data
             IEnumerable<IEnumerable<RevetmentSegment>> setCollection,
             double htoets)
         {
-            double minimum = DefaultLevelToeDike;
+            double minimum = double.MaxValue;
 
             if (!setCollection.Any())
             {
