@@ -54,7 +54,7 @@ namespace Steentoets.Data
 
         #endregion
 
-        #region TypeIterationParameters
+        #region Initialization
         public void Initialization()
         {
             revetmentSegments = new List<RevetmentSegment>();
