@@ -658,14 +658,14 @@ namespace Steentoets.Data
 
         public double GetZbb()
         {
-            var bi = new AnyOfSegmentType(
+            var buitenTaludTypes = new AnyOfSegmentType(
                     SegmentTypes.BuitenBerm,
                     SegmentTypes.BovenBeloop,
                     SegmentTypes.OnderBeloop,
                     SegmentTypes.OnderBeloopBovenBeloop);
 
             List<RevetmentSegment> segments =
-                RevetentSegmentsExtensions.GetSegmentsBySegmentType(RevetmentSegments, bi, s => s.TranisitionStructureType != TransitionStructureType.None).ToList();
+                RevetentSegmentsExtensions.GetSegmentsBySegmentType(RevetmentSegments, buitenTaludTypes, s => s.TranisitionStructureType != TransitionStructureType.None).ToList();
             if (segments.Count > 0)
             {
                 return segments[segments.Count - 1].Geometry.UpperBoundary;
@@ -696,14 +696,14 @@ namespace Steentoets.Data
                 return InvalidValues.CInvalid;
             }
 
-            IEnumerable<RevetmentSegment> segmentTypes = GetSegmentsBySegmentType(types);
+            IEnumerable<RevetmentSegment> segments = GetSegmentsBySegmentType(types);
 
-            if (!segmentTypes.Any())
+            if (!segments.Any())
             {
                 return InvalidValues.CInvalid;
             }
 
-            return SelectZoVoorSegmentTypes(segmentTypes, hMWS_i, tana_fict_i, x_fiwmax);
+            return SelectZoVoorSegmentTypes(segments, hMWS_i, tana_fict_i, x_fiwmax);
         }
 
         public double DetermineZbOvergang(
@@ -811,10 +811,10 @@ namespace Steentoets.Data
                 }
             }
 
-            double yrAbove;
-            double yrBelow;
-            double zlAbove;
-            double zlBelow;
+            double yRight;
+            double yLeft;
+            double zLeft;
+            double zRight;
 
             if (segmentI.SegmentType == SegmentTypes.BuitenBerm)
             {
@@ -832,30 +832,30 @@ namespace Steentoets.Data
                 }
             }
 
-            yrAbove = segmentI.Geometry.Yr;
-            yrBelow = segmentI.Geometry.Yl;
-            zlAbove = segmentI.Geometry.Zl;
-            zlBelow = segmentI.Geometry.Zr;
+            yRight = segmentI.Geometry.Yr;
+            yLeft = segmentI.Geometry.Yl;
+            zLeft = segmentI.Geometry.Zl;
+            zRight = segmentI.Geometry.Zr;
 
-            if (Math.Abs(zlBelow - zlAbove) < 1.0e-10)
+            if (Math.Abs(zRight - zLeft) < 1.0e-10)
             {
                 return InvalidValues.CInvalid;
             }
 
             double pointOne =
-                yrBelow + (((h_toets_i - (1.5 * hs_toets_i)) - zlAbove) / (zlBelow - zlAbove)) * (yrAbove - yrBelow);
+                yLeft + (((h_toets_i - (1.5 * hs_toets_i)) - zLeft) / (zRight - zLeft)) * (yRight - yLeft);
 
             // segment ZPlus: hs -> hs + 1.5*( hs )
             // zoek segment met constructie snijding,  Zb is hoogste zb van het eerste segment en alle segmenten zonder tussenberm voor dit segment
             RevetmentSegment segmentJ =
                 this.revetmentSegments.FirstOrDefault(seg => (ZPlus >= seg.Geometry.LowerBoundary) && (ZPlus <= seg.Geometry.UpperBoundary));
 
-            IEnumerable<RevetmentSegment> segmentWithHigherZbThanZPlus =
+            IEnumerable<RevetmentSegment> segmentsWithZbBelowZPlus =
                 this.revetmentSegments.Where(seg => (ZPlus > seg.Geometry.UpperBoundary));
 
             if (segmentJ == null)
             {
-                if (this.revetmentSegments.Count() != segmentWithHigherZbThanZPlus.Count())
+                if (this.revetmentSegments.Count() != segmentsWithZbBelowZPlus.Count())
                 {
                     return InvalidValues.CInvalid;
                 }
@@ -863,12 +863,12 @@ namespace Steentoets.Data
                 IEnumerable<RevetmentSegment> kruin = GetSegmentsBySegmentType(SegmentTypes.Kruin);
                 if (!kruin.Any())
                 {
-                    var nonBinnenList = new AnyOfSpecification<SegmentTypes>(
+                    var binnenList = new AnyOfSpecification<SegmentTypes>(
                         SegmentTypes.BinnenBerm,
                         SegmentTypes.BovenBeloopBinnen,
                         SegmentTypes.OnderBeloopBinnen);
 
-                    IEnumerable<RevetmentSegment> kandidats = this.revetmentSegments.Where(s => !nonBinnenList.IsSatisfiedBy(s.SegmentType));
+                    IEnumerable<RevetmentSegment> kandidats = this.revetmentSegments.Where(s => !binnenList.IsSatisfiedBy(s.SegmentType));
 
                     segmentJ = kandidats.LastOrDefault();
                 }
@@ -895,18 +895,18 @@ namespace Steentoets.Data
                 }
             }
             
-            yrAbove = segmentJ.Geometry.Yr;
-            yrBelow = segmentJ.Geometry.Yl;
-            zlAbove = segmentJ.Geometry.Zl;
-            zlBelow = segmentJ.Geometry.Zr;
+            yRight = segmentJ.Geometry.Yr;
+            yLeft = segmentJ.Geometry.Yl;
+            zLeft = segmentJ.Geometry.Zl;
+            zRight = segmentJ.Geometry.Zr;
 
-            if (Math.Abs(zlBelow - zlAbove) <= 1.0e-10)
+            if (Math.Abs(zRight - zLeft) <= 1.0e-10)
             {
                 return InvalidValues.CInvalid;
             }
 
             double pointTwo =
-                yrBelow + (((h_toets_i + (1.5 * hs_toets_i)) - zlAbove) / (zlBelow - zlAbove)) * (yrAbove - yrBelow);
+                yLeft + (((h_toets_i + (1.5 * hs_toets_i)) - zLeft) / (zRight - zLeft)) * (yRight - yLeft);
 
             IEnumerable<RevetmentSegment> bermList = SelectSegments(segmentI.Location(), segmentJ.Location(), SegmentTypes.BuitenBerm);
 
@@ -993,27 +993,27 @@ namespace Steentoets.Data
                 segmentI = nextSegment;
             }
 
-            double yrAbove = segmentI.Geometry.Yr;
-            double yrBelow = segmentI.Geometry.Yl;
-            double zlBelow = segmentI.Geometry.Zl;
-            double zrBelow = segmentI.Geometry.Zr;
+            double yRight = segmentI.Geometry.Yr;
+            double yLeft = segmentI.Geometry.Yl;
+            double zLeft = segmentI.Geometry.Zl;
+            double zRight = segmentI.Geometry.Zr;
 
-            if (Math.Abs(zrBelow - zlBelow) < 1.0e-10)
+            if (Math.Abs(zRight - zLeft) < 1.0e-10)
             {
                 return InvalidValues.CInvalid;
             }
 
-            double pointTwo = pointOne + ((h_toets_i - dB_i - hs_toets_i - zlAbove) / (zrBelow - zlBelow)) * (yrAbove - yrBelow);
+            double pointTwo = pointOne + ((h_toets_i - dB_i - hs_toets_i - zlAbove) / (zRight - zLeft)) * (yRight - yLeft);
 
             RevetmentSegment segmentJ =
                 this.revetmentSegments.FirstOrDefault(seg => (ZPlus >= seg.Geometry.LowerBoundary) && (ZPlus <= seg.Geometry.UpperBoundary));
 
-            IEnumerable<RevetmentSegment> segmentWithHigherZbThanZPlus =
+            IEnumerable<RevetmentSegment> segmentsWithZbBelowZPlus =
                 this.revetmentSegments.Where(seg => (ZPlus > seg.Geometry.UpperBoundary));
 
             if (segmentJ == null)
             {
-                if (this.revetmentSegments.Count() != segmentWithHigherZbThanZPlus.Count())
+                if (this.revetmentSegments.Count() != segmentsWithZbBelowZPlus.Count())
                 {
                     return InvalidValues.CInvalid;
                 }
@@ -1021,12 +1021,12 @@ namespace Steentoets.Data
                 IEnumerable<RevetmentSegment> kruin = GetSegmentsBySegmentType(SegmentTypes.Kruin);
                 if (!kruin.Any())
                 {
-                    var nonBinnenList = new AnyOfSpecification<SegmentTypes>(
+                    var binnenList = new AnyOfSpecification<SegmentTypes>(
                         SegmentTypes.BinnenBerm,
                         SegmentTypes.BovenBeloopBinnen,
                         SegmentTypes.OnderBeloopBinnen);
 
-                    IEnumerable<RevetmentSegment> kandidats = this.revetmentSegments.Where(s => !nonBinnenList.IsSatisfiedBy(s.SegmentType));
+                    IEnumerable<RevetmentSegment> kandidats = this.revetmentSegments.Where(s => !binnenList.IsSatisfiedBy(s.SegmentType));
 
                     segmentJ = kandidats.LastOrDefault();
                 }
@@ -1065,17 +1065,17 @@ namespace Steentoets.Data
                 segmentJ = nextSegment;
             }
 
-            yrAbove = segmentJ.Geometry.Yr;
+            yRight = segmentJ.Geometry.Yr;
             double yrbelow = segmentJ.Geometry.Yl;
-            zlBelow = segmentJ.Geometry.Zl;
-            zrBelow = segmentJ.Geometry.Zr;
+            zLeft = segmentJ.Geometry.Zl;
+            zRight = segmentJ.Geometry.Zr;
 
-            if (Math.Abs(zrBelow - zlBelow) < 1.0e-10)
+            if (Math.Abs(zRight - zLeft) < 1.0e-10)
             {
                 return InvalidValues.CInvalid;
             }
 
-            double pointThree = pointOne + ((h_toets_i - dB_i + hs_toets_i - zlAbove) / (zrBelow - zlBelow)) * (yrAbove - yrbelow);
+            double pointThree = pointOne + ((h_toets_i - dB_i + hs_toets_i - zlAbove) / (zRight - zLeft)) * (yRight - yrbelow);
 
             return (Math.Abs(pointTwo - pointThree));
         }
@@ -1343,8 +1343,8 @@ namespace Steentoets.Data
                 var zLmZsZdgType = new AnyOfSpecification<double>(28.6, 28.61, 28.62, 28.63, 28.1, 28.12, 28.13, 28.2, 28.22, 28.23);
 
                 var subsoilTypes = new AnyOfSpecification<SubSoilType>(SubSoilType.BrokenGravel, SubSoilType.BrickRubble, SubSoilType.Slag, SubSoilType.Gravel, SubSoilType.MineStone);
-                var subsoicTypesSpecial = new AnyOfSpecification<SubSoilType>(SubSoilType.Geotextiel, SubSoilType.SandAsphalt);
-                var subsoilTypeV = new AnyOfSpecification<SubSoilType>(SubSoilType.Clay);
+                var subsoilTypesSpecial = new AnyOfSpecification<SubSoilType>(SubSoilType.Geotextiel, SubSoilType.SandAsphalt);
+                var subsoilTypeClay = new AnyOfSpecification<SubSoilType>(SubSoilType.Clay);
 
                 bool isPba = segment.HasCoverLayerMaterialPBAOverlaging();
 
@@ -1376,11 +1376,11 @@ namespace Steentoets.Data
                             }
                         }
                     }
-                    else if (subsoicTypesSpecial.IsSatisfiedByList(segment.GetSubSoilType()))
+                    else if (subsoilTypesSpecial.IsSatisfiedByList(segment.GetSubSoilType()))
                     {
                         segment.BlockRevetmentType = BlockRevetmentType.One;
                     }
-                    else if (subsoilTypeV.IsSatisfiedByList(segment.GetSubSoilType()))
+                    else if (subsoilTypeClay.IsSatisfiedByList(segment.GetSubSoilType()))
                     {
                         segment.BlockRevetmentType = BlockRevetmentType.Two;
                     }
@@ -1395,19 +1395,19 @@ namespace Steentoets.Data
                             SubSoilType.Gravel,
                             SubSoilType.MineStone);
 
-                    var subsoilTypesJson = new AnyOfSpecification<SubSoilType>(SubSoilType.Geotextiel);
+                    var subsoilTypeGeotextile = new AnyOfSpecification<SubSoilType>(SubSoilType.Geotextiel);
 
-                    var subsiltTypeClay = new AnyOfSpecification<SubSoilType>(SubSoilType.Clay, SubSoilType.SandAsphalt);
+                    var subsoilTypesClayOrSandAsphalt = new AnyOfSpecification<SubSoilType>(SubSoilType.Clay, SubSoilType.SandAsphalt);
 
                     if (subsoilTypesExcludingSpecialCases.IsSatisfiedByList(segment.GetSubSoilType()))
                     {
                         segment.BlockRevetmentType = BlockRevetmentType.Six;
                     }
-                    else if (subsoilTypesJson.IsSatisfiedByList(segment.GetSubSoilType()))
+                    else if (subsoilTypeGeotextile.IsSatisfiedByList(segment.GetSubSoilType()))
                     {
                         segment.BlockRevetmentType = BlockRevetmentType.Four;
                     }
-                    else if (subsiltTypeClay.IsSatisfiedByList(segment.GetSubSoilType()))
+                    else if (subsoilTypesClayOrSandAsphalt.IsSatisfiedByList(segment.GetSubSoilType()))
                     {
                         segment.BlockRevetmentType = BlockRevetmentType.Five;
                     }
@@ -1700,12 +1700,12 @@ namespace Steentoets.Data
 
         private void SetLogAppender(object value)
         {
-            var logAppender = value as ILogAppender;
-            if (logAppender != null)
+            var logTarget = value as ILogAppender;
+            if (logTarget != null)
             {
                 if (LogAppender != null)
                 {
-                    logAppender.LogAppender = LogAppender;
+                    logTarget.LogAppender = LogAppender;
                     return;
                 }
 
@@ -1717,23 +1717,23 @@ namespace Steentoets.Data
             }
         }
 
-        private double SelectZoVoorSegmentTypes(IEnumerable<RevetmentSegment> segmenttypes, double hMWS_i, double tana_fict_i, double x_fiwmax)
+        private double SelectZoVoorSegmentTypes(IEnumerable<RevetmentSegment> segments, double hMWS_i, double tana_fict_i, double x_fiwmax)
         {
             double lowerbound = hMWS_i + x_fiwmax * tana_fict_i;
 
-            if (!segmenttypes.Any())
+            if (!segments.Any())
             {
                 return InvalidValues.CInvalid;
             }
 
-            IEnumerable<RevetmentSegment> types = segmenttypes.Where(s => s.Geometry.LowerBoundary > lowerbound);
+            IEnumerable<RevetmentSegment> segmentsAbove = segments.Where(s => s.Geometry.LowerBoundary > lowerbound);
 
-            if (!types.Any())
+            if (!segmentsAbove.Any())
             {
                 return InvalidValues.CInvalid;
             }
 
-            return types.Min(s => s.Geometry.LowerBoundary);
+            return segmentsAbove.Min(s => s.Geometry.LowerBoundary);
         }
 
         private double SelectZbVoorOvergangen(IEnumerable<RevetmentSegment> overgangen, double hMWS_i, double tana_fict_i, double x_fiwmax)
@@ -1931,7 +1931,7 @@ namespace Steentoets.Data
             return GetSegmentsBySegmentType(SegmentTypes.Unknown);
         }
 
-        private void DetermineCrestSegmentType(double maxZBodem, double minTaludHelling, double hToets, double hCrest)
+        private void DetermineCrestSegmentType(double maxZBoven, double minTaludHelling, double hToets, double hCrest)
         {
             IEnumerable<RevetmentSegment> unknown = GetUnknonwSegments();
 
@@ -1940,7 +1940,7 @@ namespace Steentoets.Data
                 double hs = segment.Hs(hToets);
                 Geometry geometry = segment.Geometry;
 
-                if ((Math.Abs(maxZBodem - geometry.UpperBoundary) < 1.0e-10)
+                if ((Math.Abs(maxZBoven - geometry.UpperBoundary) < 1.0e-10)
                    && (geometry.TangentSlopeAngle >= -0.1111111111111111)
                    && (geometry.TangentSlopeAngle <= 0.1111111111111111))
                 {
