@@ -1926,14 +1926,14 @@ namespace Steentoets.Data
             revetmentSegments.Remove(segment);
         }
 
-        private IEnumerable<RevetmentSegment> GetUnknonwSegments()
+        private IEnumerable<RevetmentSegment> GetUnknownSegments()
         {
             return GetSegmentsBySegmentType(SegmentTypes.Unknown);
         }
 
         private void DetermineCrestSegmentType(double maxZBoven, double minTaludHelling, double hToets, double hCrest)
         {
-            IEnumerable<RevetmentSegment> unknown = GetUnknonwSegments();
+            IEnumerable<RevetmentSegment> unknown = GetUnknownSegments();
 
             foreach (RevetmentSegment segment in unknown)
             {
@@ -1955,7 +1955,7 @@ namespace Steentoets.Data
 
         private void DetermineSeaSideBermSegmentType()
         {
-            IEnumerable<RevetmentSegment> unknown = GetUnknonwSegments();
+            IEnumerable<RevetmentSegment> unknown = GetUnknownSegments();
 
             foreach (RevetmentSegment segment in unknown)
             {
@@ -1982,7 +1982,7 @@ namespace Steentoets.Data
 
         private void DetermineLandSideBermSegmentType()
         {
-            IEnumerable<RevetmentSegment> unknown = GetUnknonwSegments();
+            IEnumerable<RevetmentSegment> unknown = GetUnknownSegments();
 
             foreach (RevetmentSegment segment in unknown)
             {
