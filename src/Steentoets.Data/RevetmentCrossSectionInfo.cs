@@ -665,7 +665,7 @@ namespace Steentoets.Data
                     SegmentTypes.OnderBeloopBovenBeloop);
 
             List<RevetmentSegment> segments =
-                RevetentSegmentsExtensions.GetSegmentsBySegmentType(RevetmentSegments, buitenTaludTypes, s => s.TranisitionStructureType != TransitionStructureType.None).ToList();
+                RevetmentSegments.GetSegmentsBySegmentType(buitenTaludTypes, s => s.TranisitionStructureType != TransitionStructureType.None).ToList();
             if (segments.Count > 0)
             {
                 return segments[segments.Count - 1].Geometry.UpperBoundary;

@@ -42,7 +42,7 @@ namespace Steentoets.Data
             if (value == null)
             {
                  subAreaName = DefaultSubAreaName;
-                 LogAppenderExtensions.LogInfo(LogAppender, this, string.Format(ResourceManager.GetResourceString("DefaultSubAreaNameValueIsSetID"), subAreaName));
+                 LogAppender.LogInfo(this, string.Format(ResourceManager.GetResourceString("DefaultSubAreaNameValueIsSetID"), subAreaName));
             }
             else
             {
