@@ -61,7 +61,7 @@ namespace Steentoets.Data
 		{
 			if (value == null)
 			{
-				AnalysisType = AnalysisType.SafetyAssessment;
+				AnalysisType = DefaultAnalysisType;
 				LogAppender.LogInfo(this, string.Format(ResourceManager.GetResourceString("DefaultAnalysisTypeValueIsSetID"), AnalysisType.ToString()));
 			}
 			else
@@ -325,7 +325,7 @@ namespace Steentoets.Data
 		{
 			if (value == null)
 			{
-				AnalysisType = AnalysisType.SafetyAssessment;
+				AnalysisType = DefaultAnalysisType;
 				LogAppender.LogInfo(this, string.Format(ResourceManager.GetResourceString("DefaultAnalysisTypeValueIsSetID"), AnalysisType.ToString()));
 			}
 			else

@@ -52,7 +52,7 @@ namespace Steentoets.Data
         {
             if (value == null)
             {
-                Filter = ExperienceRemainingTypes.Unknown;
+                Filter = DefaultFilter;
                 LogAppender.LogInfo(LogSubject,string.Format(ResourceManager.GetResourceString("DefaultExperienceFilterValueIsSetID"), Filter.ToString()));
             }
             else
@@ -65,7 +65,7 @@ namespace Steentoets.Data
         {
             if (value == null)
             {
-                Washout = ExperienceRemainingTypes.Unknown;
+                Washout = DefaultWashout;
                 LogAppender.LogInfo(LogSubject,string.Format(ResourceManager.GetResourceString("DefaultExperienceUitspoelingValueIsSetID"), Washout.ToString()));
             }
             else
@@ -78,7 +78,7 @@ namespace Steentoets.Data
         {
             if (value == null)
             {
-                SlipCircleFailure = ExperienceRemainingTypes.Unknown;
+                SlipCircleFailure = DefaultAfschuiving;
                 LogAppender.LogInfo(LogSubject,string.Format(ResourceManager.GetResourceString("DefaultExperienceAfschuivingValueIsSetID"), SlipCircleFailure.ToString()));
             }
             else
@@ -91,7 +91,7 @@ namespace Steentoets.Data
         {
             if (value == null)
             {
-                Flow = ExperienceRemainingTypes.Unknown;
+                Flow = DefaultStroming;
                 LogAppender.LogInfo(LogSubject,string.Format(ResourceManager.GetResourceString("DefaultExperienceStromingValueIsSetID"), Flow.ToString()));
             }
             else
@@ -104,7 +104,7 @@ namespace Steentoets.Data
         {
             if (value == null)
             {
-                PBA = ExperienceRemainingTypes.Unknown;
+                PBA = DefaultPBA;
                 LogAppender.LogInfo(LogSubject, string.Format(ResourceManager.GetResourceString("DefaultExperiencePBAValueIsSetID"), ExperienceRemainingTypes.Unknown.ToString()));
             }
             else
@@ -117,7 +117,7 @@ namespace Steentoets.Data
         {
             if (value == null)
             {
-                TransitionStructure = ExperienceTransitionStructureTypes.Unknown;
+                TransitionStructure = DefaultTransitionStructure;
                 LogAppender.LogInfo(LogSubject, string.Format(ResourceManager.GetResourceString("DefaultExperienceOvergangValueIsSetID"), TransitionStructure.ToString()));
             }
             else
@@ -130,7 +130,7 @@ namespace Steentoets.Data
         {
             if (value == null)
             {
-                Spacers = ExperienceSpacerTypes.Unknown;
+                Spacers = DefaultSpacers;
                 LogAppender.LogInfo(LogSubject,string.Format(ResourceManager.GetResourceString("DefaultExperienceAfstandHoudersValueIsSetID"), Spacers.ToString()));
             }
             else

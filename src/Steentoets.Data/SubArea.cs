@@ -22,7 +22,7 @@ namespace Steentoets.Data
             revetmentCrossSections = new List<RevetmentCrossSectionInfo>();
         }
 
-        string subAreaName = "None";
+        string subAreaName = DefaultSubAreaName;
 
         public string SubAreaName
         {
