@@ -143,9 +143,9 @@ namespace Steentoets.Data
 		private void SetLogAppender(Action<LogMessage> value)
 		{
 			logAppender = value;
-			foreach (var scopePart in subAreas)
+			foreach (var subArea in subAreas)
 			{
-				scopePart.LogAppender = value;
+				subArea.LogAppender = value;
 			}
 		}
 	}
