@@ -152,8 +152,7 @@ namespace Steentoets.Data
         {
             var results = new List<ValidationResult>();
 
-            var onderhoudsplichtig = MaintenanceObligation;
-            if (onderhoudsplichtig != ExperienceRemainingTypes.Good)
+            if (MaintenanceObligation != ExperienceRemainingTypes.Good)
             {
                 return results;
             }

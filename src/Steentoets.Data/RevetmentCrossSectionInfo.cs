@@ -2082,8 +2082,7 @@ namespace Steentoets.Data
             this.CrestWidth = 0;
             foreach (RevetmentSegment segment in this.RevetmentSegments)
             {
-                SegmentTypes segmentI = segment.SegmentType;
-                if (segmentI == SegmentTypes.Kruin)
+                if (segment.SegmentType == SegmentTypes.Kruin)
                 {
                     this.CrestWidth += segment.Width;
                 }
