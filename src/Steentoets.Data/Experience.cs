@@ -143,7 +143,7 @@ namespace Steentoets.Data
 
         #region methods
 
-        public object LogSubject { get { return (logSubject == null) ? (object)this : (object)logSubject; } set { logSubject = value; } }
+        public object LogSubject { get { return (logSubject == null) ? this : logSubject; } set { logSubject = value; } }
         public Action<LogMessage> LogAppender { get; set; }
 
         #region rules
