@@ -575,7 +575,7 @@ namespace Steentoets.Data
                 }
             }
 
-            list.AddRange(SetDependendParameters());
+            list.AddRange(SetDependentParameters());
 
             IEnumerable<ValidationResult> listProperties = Validator.Validate(this).ToList();
 
@@ -1760,7 +1760,7 @@ namespace Steentoets.Data
             return RevetmentSegments.Where(s => s.Geometry.Yl > activeSegment.Geometry.Yl);
         }
 
-        private IEnumerable<ValidationResult> SetDependendParameters()
+        private IEnumerable<ValidationResult> SetDependentParameters()
         {
             var result = new List<ValidationResult>();
 
